@@ -1,0 +1,19 @@
+using InControl;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DropEquipmentTutoController : TutoController {
+
+    public Image KeyIcon;
+    public Image PadIcon;
+
+    void OnEnable()
+    {
+        var keyboardControlBinding = InputBindingManager.Instance.SharkInputActionSet.DropEquipment.Bindings[0];
+        var joystickControlBinding = InputBindingManager.Instance.SharkInputActionSet.DropEquipment.Bindings[1];
+
+        KeyIcon.sprite = ControlBindingIconFormatter.GetSpriteFromBinding(keyboardControlBinding.DeviceClass, keyboardControlBinding.Name);
+        PadIcon.sprite = ControlBindingIconFormatter.GetSpriteFromBinding(joystickControlBinding.DeviceClass, joystickControlBinding.Name);
+    }
+
+}

@@ -1,0 +1,141 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityStandardAssets.Vehicles.Car;
+
+public class ExplodableCar : MonoBehaviour
+{
+    protected AudioSource _audioSourceExplosion;
+
+    protected ExplosionPoolController _explosionPoolController;
+
+    protected bool _canExplode;
+
+    protected bool _alreadyExploded;
+
+    protected Rigidbody _rigidbody;
+
+    protected CarWaypointFollowController _carWaypointFollow;
+
+    protected PoliceVehicleController _policeVehicle;
+
+    protected CarAudio _carAudio;
+
+    protected CarAIControl _carAIControl;
+
+    protected CarController _carController;
+
+    public List<MeshRenderer> Renderers;
+
+    public Material BurntMaterial;
+
+    protected float _healthPoints = 3000f;
+
+    protected float _explosionForce = 1000f;
+
+    protected float _selfExplosionForceCoeff = 200f;
+
+    protected float _explosionRadius = 20f;
+
+    protected float _canExplodeDelay = 5f;
+
+    protected float _minCollisionDamage = 30f;
+
+    public int MoneyEarned = 250;
+
+    private void Start()
+    {
+        _rigidbody = GetComponent<Rigidbody>();
+        _explosionPoolController = Object.FindObjectOfType<ExplosionPoolController>();
+        StartCoroutine(CanExplodeCoroutine());
+        _policeVehicle = GetComponent<PoliceVehicleController>();
+        _carWaypointFollow = GetComponent<CarWaypointFollowController>();
+        _carAudio = GetComponent<CarAudio>();
+        _carAIControl = GetComponent<CarAIControl>();
+        _carController = GetComponent<CarController>();
+        InitAudio();
+    }
+
+    private void OnCollisionEnter(Collision collision)
+    {
+        if (collision.relativeVelocity.magnitude > _minCollisionDamage && _canExplode)
+        {
+            _healthPoints -= collision.relativeVelocity.magnitude;
+            ManageExplosion();
+        }
+    }
+
+    public void TakeDamageFromRangeWeapon(float damagePoints)
+    {
+        _healthPoints -= damagePoints;
+        ManageExplosion();
+    }
+
+    private void ManageExplosion()
+    {
+        if (!_alreadyExploded && _healthPoints <= 0f)
+        {
+            if (!_audioSourceExplosion.isPlaying)
+            {
+                _audioSourceExplosion.Play();
+            }
+            if (_policeVehicle != null || base.gameObject.name.ToLower().Contains("police"))
+            {
+                SteamAchievementsManager.Instance.DeclarePoliceCarBlowUp();
+            }
+            if (_policeVehicle != null)
+            {
+                _policeVehicle.Explode();
+                Object.Destroy(_policeVehicle);
+            }
+            if (_carWaypointFollow != null)
+            {
+                _carWaypointFollow.Explode();
+                Object.Destroy(_carWaypointFollow);
+            }
+            if (_carAIControl != null)
+            {
+                Object.Destroy(_carAIControl);
+            }
+            if (_carAudio != null)
+            {
+                _carAudio.PreventPlayingSound();
+                Object.Destroy(_carAIControl);
+            }
+            if (_carController != null)
+            {
+                Object.Destroy(_carController);
+            }
+            foreach (MeshRenderer renderer in Renderers)
+            {
+                renderer.material = BurntMaterial;
+            }
+            Collider[] array = Physics.OverlapSphere(base.transform.position, _explosionRadius);
+            foreach (Collider collider in array)
+            {
+                Rigidbody component = collider.gameObject.GetComponent<Rigidbody>();
+                if (component != null && !component.Equals(_rigidbody))
+                {
+                    component.AddExplosionForce(_explosionForce, base.transform.position, _explosionRadius);
+                }
+            }
+            float d = _rigidbody.mass * _selfExplosionForceCoeff;
+            _rigidbody.AddForce(Vector3.up * d);
+            _explosionPoolController.InstantiateElement(base.transform.position);
+            CoinsController.Instance.EarnCoins(MoneyEarned);
+            _alreadyExploded = true;
+        }
+    }
+
+    protected IEnumerator CanExplodeCoroutine()
+    {
+        yield return new WaitForSeconds(_canExplodeDelay);
+        _canExplode = true;
+    }
+
+    protected void InitAudio()
+    {
+        _audioSourceExplosion = AudioSourceFactory.Instance.CreateFXAudioSource(base.gameObject);
+        _audioSourceExplosion.clip = AudioManager.Instance.EXPLOSION_CAR;
+    }
+}

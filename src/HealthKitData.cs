@@ -1,0 +1,8 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class HealthKitData
+{
+    public int HealthKitCount = 0;
+}

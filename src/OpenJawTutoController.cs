@@ -1,0 +1,17 @@
+using InControl;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class OpenJawTutoController : TutoController {
+    public Image KeyIcon;
+    public Image PadIcon;
+
+    void OnEnable()
+    {
+        var keyboardControlBinding = InputBindingManager.Instance.SharkInputActionSet.OpenJaw.Bindings[0];
+        var joystickControlBinding = InputBindingManager.Instance.SharkInputActionSet.OpenJaw.Bindings[1];
+
+        KeyIcon.sprite = ControlBindingIconFormatter.GetSpriteFromBinding(keyboardControlBinding.DeviceClass, keyboardControlBinding.Name);
+        PadIcon.sprite = ControlBindingIconFormatter.GetSpriteFromBinding(joystickControlBinding.DeviceClass, joystickControlBinding.Name);
+    }
+}

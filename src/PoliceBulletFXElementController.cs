@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class PoliceBulletFXElementController : FXParticleElementController
+{
+    private float _currentLifetime;
+
+    private float _maximumLifetime = 5f;
+
+    private float _raycastLength = 5f;
+
+    private float _bulletSpeed = 400f;
+
+    private float _damagePoints = 5f;
+
+    public LayerMask EnnemyLayerMask;
+
+    protected override void Update()
+    {
+        if (_initialized)
+        {
+            _currentLifetime += Time.deltaTime;
+            DetectCollision();
+            Move();
+        }
+        if (_currentLifetime > _maximumLifetime)
+        {
+            RecycleElement();
+        }
+    }
+
+    protected void Move()
+    {
+        base.transform.position += base.transform.forward * _bulletSpeed * Time.deltaTime;
+    }
+
+    protected void DetectCollision()
+    {
+        if (Physics.Raycast(base.transform.position, base.transform.forward, out RaycastHit hitInfo, _raycastLength))
+        {
+            if (Physics.Raycast(base.transform.position, base.transform.forward, out hitInfo, _raycastLength, EnnemyLayerMask.value))
+            {
+                SharkController.Instance.TakeDamageFromRangeWeapon(_damagePoints, hitInfo.point, base.transform.forward);
+            }
+            RecycleElement();
+        }
+    }
+}

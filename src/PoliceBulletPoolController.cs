@@ -1,0 +1,14 @@
+public class PoliceBulletPoolController : FXPoolController
+{
+    public static PoliceBulletPoolController Instance;
+
+    private void Awake()
+    {
+        Instance = this;
+    }
+
+    private void OnDestroy()
+    {
+        Instance = null;
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class VersionLabelController : MonoBehaviour
+{
+    private Text _label;
+
+    void Start()
+    {
+        _label = this.GetComponent<Text>();
+        _label.text = "V " + VersionManager.Version;
+    }
+}

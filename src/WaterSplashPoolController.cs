@@ -1,0 +1,14 @@
+public class WaterSplashPoolController : FXPoolController
+{
+    public static WaterSplashPoolController Instance;
+
+    private void Awake()
+    {
+        Instance = this;
+    }
+
+    private void OnDestroy()
+    {
+        Instance = null;
+    }
+}
