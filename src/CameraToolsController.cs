@@ -35,6 +35,10 @@ public class CameraToolsController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (TriggerCameraToolsCommandPressed()) SetCameraToolsActive(!_cameraToolsEnabled);
+        if (TriggerUICommandPressed()) SetUIActive(!_uiActive);
+        if (TriggerSharkCommandPressed()) SetSharkActive(!_sharkActive);
+        if (TriggerSlowMotionCommandPressed()) SetSlowMotionActive(!_slowMotionActive);
     }
 
     private bool TriggerCameraToolsCommandPressed()

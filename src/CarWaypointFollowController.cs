@@ -38,6 +38,7 @@ public class CarWaypointFollowController : MonoBehaviour
             }
         }
         GetNextWaypoint();
+        InitDisappearController();
     }
 
     void Update()

@@ -18,7 +18,7 @@ public class PauseMenu : Menu<PauseMenu>
 
     public void OnResumePressed()
     {
-        StartCoroutine(GameController.Instance.TogglePauseNextFrame(isPauseActive: true));
+        StartCoroutine(GameController.Instance.TogglePauseNextFrame(openPauseMenu: true));
     }
 
     public void OnOptionsPressed()

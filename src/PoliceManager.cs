@@ -79,7 +79,7 @@ public class PoliceManager : MonoBehaviour
 
     public void DeclareMurder(AICharacterController murderedCharacter, Vector3 murderWorldPosition, int nbMurder = 1)
     {
-        if (murderedCharacter.GetComponent<AIPoliceCharacterController>() != null)
+        if (murderedCharacter != null && murderedCharacter.GetComponent<AIPoliceCharacterController>() != null)
         {
             _currentNbcopsAlive--;
         }

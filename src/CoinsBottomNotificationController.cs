@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class CoinsBottomNotificationController : MonoBehaviour
+{
+    public Text TextValue;
+}

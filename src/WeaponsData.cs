@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+[Serializable]
+public class WeaponsData
+{
+    public List<WeaponData> Weapons;
+}

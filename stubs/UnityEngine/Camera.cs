@@ -1,0 +1,28 @@
+// Stand-in for UnityEngine's Camera (Unity engine, not available here): Camera.main and a ray along the view; nothing is drawn.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class Camera : Behaviour
+    {
+        internal static readonly List<Camera> s_Enabled = new List<Camera>();
+
+        // The first enabled Camera (in creation order) on an active GameObject tagged "MainCamera".
+        public static Camera main
+        {
+            get
+            {
+                Camera best = null;
+                foreach (Camera c in s_Enabled)
+                    if (c.m_GameObject.CompareTag("MainCamera") && (best is null || c.m_InstanceID < best.m_InstanceID)) best = c;
+                return best;
+            }
+        }
+
+        // From the camera's position along its forward, whatever the screen point.
+        public Ray ScreenPointToRay(Vector3 pos) => new Ray(transform.position, transform.forward);
+
+        internal override void OnEngineEnable() => s_Enabled.Add(this);
+        internal override void OnEngineDisable() => s_Enabled.RemoveAll(c => ReferenceEquals(c, this));
+    }
+}

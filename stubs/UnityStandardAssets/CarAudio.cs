@@ -1,0 +1,16 @@
+// Stand-in for Unity Standard Assets' CarAudio as this game changed it (asset package, not available here): engine sound is not simulated; PreventPlayingSound only silences it for good.
+using UnityEngine;
+
+namespace UnityStandardAssets.Vehicles.Car
+{
+    [RequireComponent(typeof(CarController))]
+    public class CarAudio : MonoBehaviour
+    {
+        private bool _soundPrevented;
+
+        public void PreventPlayingSound()
+        {
+            _soundPrevented = true;
+        }
+    }
+}
