@@ -318,7 +318,6 @@ namespace Example
         {
             var camera = Go("Main Camera", null, 0, -1, 12, tag: "MainCamera");
             camera.AddComponent<Camera>();
-            camera.AddComponent<AudioListener>();
             camera.AddComponent<VolumetricFog>();
             var controller = camera.AddComponent<CameraController>();
             controller.TargetTransform = shark.HeadRigidbody.transform;

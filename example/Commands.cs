@@ -51,7 +51,7 @@ namespace Example
                     Click(Find<Button>(words[1]));
                     break;
                 case "select":
-                    EventSystem.current.SetSelectedGameObject(Find<Selectable>(words[1]).gameObject);
+                    Find<Selectable>(words[1]).Select();
                     Frames(0);
                     break;
                 case "set":
@@ -100,11 +100,8 @@ namespace Example
         private static void Click(Button button)
         {
             var pointer = new PointerEventData(EventSystem.current);
-            foreach (IPointerEnterHandler handler in button.GetComponents<IPointerEnterHandler>())
-            {
-                handler.OnPointerEnter(pointer);
-            }
-            button.OnPointerClick(pointer);
+            ExecuteEvents.Execute(button.gameObject, pointer, ExecuteEvents.pointerEnterHandler);
+            ExecuteEvents.Execute(button.gameObject, pointer, ExecuteEvents.pointerClickHandler);
             Frames(0);
         }
 

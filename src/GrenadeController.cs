@@ -49,7 +49,7 @@ public class GrenadeController : MonoBehaviour {
             _audioController.DestroyOnceFinishedPlaying();
         }
 
-        var element = _explosionFXPool.InstantiateElement(transform.position);
+        _explosionFXPool.InstantiateElement(transform.position);
 
         Collider[] colliders = Physics.OverlapSphere(transform.position, _explosionRadius, ParentLauncher.EnemiesLayerMask.value);
 

@@ -95,7 +95,8 @@ namespace Steamworks
 
         public static void Start()
         {
-            Clear();
+            Stop();
+            ClearStats();
             Running = true;
             if (!File.Exists(FilePath))
                 return;
@@ -175,13 +176,18 @@ namespace Steamworks
             Queue(new GameOverlayActivated_t { m_bActive = (byte)(OverlayActive ? 1 : 0) });
         }
 
-        private static void Clear()
+        private static void ClearStats()
         {
-            Stop();
             IntStats.Clear();
             FloatStats.Clear();
             Achievements.Clear();
             UnlockedSinceStore.Clear();
+        }
+
+        private static void Clear()
+        {
+            Stop();
+            ClearStats();
             Callbacks.Clear();
         }
     }

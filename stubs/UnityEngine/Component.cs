@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine's Component (Unity engine, not available here): a part of a GameObject, with the engine's enable/disable hooks.
-using System;
 
 namespace UnityEngine
 {
@@ -9,6 +8,7 @@ namespace UnityEngine
         internal bool m_Live;
         internal bool m_Awoken;
         internal bool m_PendingDestroy;
+        internal bool m_Destroying;
 
         public GameObject gameObject => m_GameObject;
         public Transform transform => m_GameObject.m_Transform;
@@ -30,17 +30,13 @@ namespace UnityEngine
         public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
         public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => m_GameObject.GetComponentsInParent<T>(includeInactive);
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
             m_GameObject.SendMessage(methodName, value, options);
-
-        public void SendMessage(string methodName, SendMessageOptions options) => m_GameObject.SendMessage(methodName, null, options);
 
         // Engine-internal: the component became active and enabled in a loaded scene / stopped being so / is destroyed.
         internal virtual void OnEngineEnable() { }

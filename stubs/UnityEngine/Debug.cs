@@ -16,8 +16,6 @@ namespace UnityEngine
         public static void LogException(Exception exception) => EngineHost.Log(LogType.Exception, exception.ToString());
         public static void LogException(Exception exception, Object context) => LogException(exception);
 
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
         public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
     }
 }

@@ -132,19 +132,8 @@ namespace UnityEngine
             return default;
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var result = new List<T>();
-            for (Transform t = m_Transform; t is not null; t = t.m_Parent)
-                if (includeInactive || t.m_GameObject.activeInHierarchy)
-                    result.AddRange(t.m_GameObject.GetComponents<T>());
-            return result.ToArray();
-        }
-
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
             EngineLoop.SendMessage(this, methodName, value, options);
-
-        public void SendMessage(string methodName, SendMessageOptions options) => EngineLoop.SendMessage(this, methodName, null, options);
 
         // Active GameObjects of the loaded scenes only; "a/b" walks a path, as Unity.
         public static GameObject Find(string name)
@@ -165,21 +154,11 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-
         public static GameObject FindGameObjectWithTag(string tag)
         {
             foreach (GameObject go in EngineLoop.LiveObjects(false))
                 if (go.m_Tag == tag) return go;
             return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var result = new List<GameObject>();
-            foreach (GameObject go in EngineLoop.LiveObjects(false))
-                if (go.m_Tag == tag) result.Add(go);
-            return result.ToArray();
         }
     }
 }

@@ -94,7 +94,7 @@ namespace UnityEngine
             _pendingScroll = 0f;
             _mouseDelta = Vector2.zero;
             _scroll = 0f;
-            _mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0f);
+            _mousePosition = Vector3.zero;
         }
     }
 }

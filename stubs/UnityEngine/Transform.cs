@@ -62,11 +62,7 @@ namespace UnityEngine
             set => m_LocalRotation = Quaternion.Euler(value);
         }
 
-        public Vector3 forward
-        {
-            get => rotation * Vector3.forward;
-            set => rotation = Quaternion.LookRotation(value);
-        }
+        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
@@ -87,7 +83,6 @@ namespace UnityEngine
         private static float Div(float a, float b) => b == 0f ? 0f : a / b;
 
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-        public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
 
         public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
         {
@@ -95,9 +90,6 @@ namespace UnityEngine
             if (relativeTo == Space.Self) localRotation = m_LocalRotation * q;
             else rotation = q * rotation;
         }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self) =>
-            Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
 
         public void LookAt(Transform target) => LookAt(target.position);
 
@@ -156,13 +148,6 @@ namespace UnityEngine
         public Transform GetChild(int index) => m_Children[index];
 
         public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
-
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t is not null; t = t.m_Parent)
-                if (ReferenceEquals(t, parent)) return true;
-            return false;
-        }
 
         // A direct child by name, or a path such as "a/b"; inactive children count.
         public Transform Find(string n)

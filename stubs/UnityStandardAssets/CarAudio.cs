@@ -3,7 +3,6 @@ using UnityEngine;
 
 namespace UnityStandardAssets.Vehicles.Car
 {
-    [RequireComponent(typeof(CarController))]
     public class CarAudio : MonoBehaviour
     {
         private bool _soundPrevented;

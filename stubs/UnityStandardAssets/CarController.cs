@@ -3,7 +3,6 @@ using UnityEngine;
 
 namespace UnityStandardAssets.Vehicles.Car
 {
-    [RequireComponent(typeof(Rigidbody))]
     public class CarController : MonoBehaviour
     {
         private const float MphPerMetrePerSecond = 2.23693629f;

@@ -93,7 +93,7 @@ namespace UnityEngine.AI
         // Unity drops the path of an agent that is turned off.
         internal override void OnEngineDisable()
         {
-            _active.Remove(this);
+            _active.RemoveAll(a => ReferenceEquals(a, this));
             _corners.Clear();
             _velocity = Vector3.zero;
         }

@@ -47,6 +47,8 @@ namespace UnityEngine
         {
             if (isActiveAndEnabled)
                 StartClip();
+            else
+                Debug.LogWarning("Can not play a disabled audio source");
         }
 
         private void StartClip()
@@ -62,7 +64,6 @@ namespace UnityEngine
             _paused = false;
             _time = 0f;
             _stamp = Time.unscaledTime;
-            Advance();
         }
 
         public void Stop()

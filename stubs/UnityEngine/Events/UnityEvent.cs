@@ -16,8 +16,6 @@ namespace UnityEngine.Events
 
         public void RemoveAllListeners() => m_Calls.Clear();
 
-        public int GetListenerCount() => m_Calls.Count;
-
         internal void AddCall(Delegate call) => m_Calls.Add(call);
 
         internal void RemoveCall(Delegate call)

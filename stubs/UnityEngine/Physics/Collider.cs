@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         [SerializeField] private bool m_Enabled = true;
         [SerializeField] private bool m_IsTrigger;
-        private bool _registered;
 
         public bool enabled
         {
@@ -39,19 +38,11 @@ namespace UnityEngine
         // Position from the transform, size from lossyScale; rotation is ignored.
         internal abstract void GetWorldBox(out Vector3 min, out Vector3 max);
 
-        internal bool IsLive => this != null && _registered && m_Enabled;
+        internal bool IsLive => this != null && m_Live && m_Enabled;
 
-        internal override void OnEngineEnable()
-        {
-            _registered = true;
-            PhysicsWorld.Colliders.Add(this);
-        }
+        internal override void OnEngineEnable() { PhysicsWorld.Colliders.Add(this); }
 
-        internal override void OnEngineDisable()
-        {
-            _registered = false;
-            PhysicsWorld.Colliders.Remove(this);
-        }
+        internal override void OnEngineDisable() { PhysicsWorld.Colliders.RemoveAll(c => ReferenceEquals(c, this)); }
 
         internal static Vector3 AbsScale(Transform t)
         {

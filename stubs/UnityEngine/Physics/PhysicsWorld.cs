@@ -40,7 +40,7 @@ namespace UnityEngine
             public Vector3 Min;
             public Vector3 Max;
             public bool Solid => !Collider.isTrigger;
-            public bool Dynamic => Body != null && !Body.isKinematic;
+            public bool Dynamic => !(Body is null) && !Body.isKinematic;
         }
 
         // ---- queries ----
@@ -132,7 +132,8 @@ namespace UnityEngine
             foreach (Collider collider in Colliders)
             {
                 if (!collider.IsLive) continue;
-                Entry entry = new Entry { Collider = collider, Body = collider.attachedRigidbody };
+                Rigidbody body = collider.attachedRigidbody;
+                Entry entry = new Entry { Collider = collider, Body = body != null ? body : null };
                 collider.GetWorldBox(out entry.Min, out entry.Max);
                 entries.Add(entry);
             }
@@ -177,11 +178,11 @@ namespace UnityEngine
             for (int i = 0; i < entries.Count; i++)
             {
                 Entry a = entries[i];
-                for (int j = i + 1; j < entries.Count; j++)
+                if (a.Body is null) continue;
+                for (int j = 0; j < entries.Count; j++)
                 {
                     Entry b = entries[j];
-                    if (a.Body == null && b.Body == null) continue;
-                    if (ReferenceEquals(a.Body, b.Body)) continue;
+                    if (!(b.Body is null) && j <= i || ReferenceEquals(a.Body, b.Body)) continue;
                     bool trigger = !a.Solid || !b.Solid;
                     if (!trigger && !a.Dynamic && !b.Dynamic) continue;
                     if (!Overlap(a, b, trigger ? 0f : ContactOffset) || Connected(a.Body, b.Body)) continue;
@@ -270,6 +271,7 @@ namespace UnityEngine
         private static bool Penetration(Vector3 aMin, Vector3 aMax, Vector3 bMin, Vector3 bMax, out Vector3 push)
         {
             push = Vector3.zero;
+            if (aMin.x >= bMax.x || bMin.x >= aMax.x || aMin.y >= bMax.y || bMin.y >= aMax.y || aMin.z >= bMax.z || bMin.z >= aMax.z) return false;
             int axis = -1;
             float depth = float.PositiveInfinity;
             for (int i = 0; i < 3; i++)

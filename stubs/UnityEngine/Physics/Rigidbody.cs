@@ -35,10 +35,15 @@ namespace UnityEngine
             set => m_UseGravity = value;
         }
 
+        // A body made kinematic comes to rest; it moves only with its transform.
         public bool isKinematic
         {
             get => m_IsKinematic;
-            set => m_IsKinematic = value;
+            set
+            {
+                if (value) _velocity = Vector3.zero;
+                m_IsKinematic = value;
+            }
         }
 
         public Vector3 velocity
@@ -103,6 +108,6 @@ namespace UnityEngine
 
         internal override void OnEngineEnable() { PhysicsWorld.Bodies.Add(this); }
 
-        internal override void OnEngineDisable() { PhysicsWorld.Bodies.Remove(this); }
+        internal override void OnEngineDisable() { PhysicsWorld.Bodies.RemoveAll(b => ReferenceEquals(b, this)); }
     }
 }

@@ -33,10 +33,6 @@ namespace UnityEngine.SceneManagement
 
         public string name => m_Data?.m_Name;
         public bool isLoaded => m_Data != null && m_Data.m_IsLoaded;
-        public int handle => m_Data?.m_Handle ?? 0;
-
-        public bool IsValid() => m_Data != null;
-
         public GameObject[] GetRootGameObjects()
         {
             var roots = new List<GameObject>();
@@ -48,6 +44,6 @@ namespace UnityEngine.SceneManagement
         public static bool operator ==(Scene a, Scene b) => a.m_Data == b.m_Data;
         public static bool operator !=(Scene a, Scene b) => a.m_Data != b.m_Data;
         public override bool Equals(object other) => other is Scene s && s.m_Data == m_Data;
-        public override int GetHashCode() => handle;
+        public override int GetHashCode() => m_Data?.m_Handle ?? 0;
     }
 }
