@@ -30,7 +30,7 @@ namespace Example
             EngineHost.SetLayerName(BuildingsLayer, "Buildings");
 
             // The mixer is an asset shared by every scene
-            Mixer = new AudioMixer("master_volume", "music_volume", "fx_volume");
+            Mixer = new AudioMixer("Mixer", "master_volume", "music_volume", "fx_volume");
 
             EngineHost.RegisterScene(MainMenu, BuildMainMenu);
             EngineHost.RegisterScene(City, BuildCity);

@@ -25,13 +25,7 @@ public class VideoOptionsMenu : Menu<VideoOptionsMenu>
         InitResolution();
         InitFullScreen();
         InitQualityLevel();
-        InitTextureResolution();
-        InitAnisotropicFiltering();
-        InitAntiAliasing();
-        InitSoftParticles();
-        InitShadowQuality();
-        InitShadowResolution();
-        InitVSync();
+        InitDetailedSettings();
     }
 
     public void OnResolutionChanged()
@@ -47,6 +41,7 @@ public class VideoOptionsMenu : Menu<VideoOptionsMenu>
     public void OnQualityLevelChanged()
     {
         _settings.CurrentQualityLevel = QualityDropdown.value;
+        InitDetailedSettings();
     }
 
     public void OnTextureResolutionChanged()
@@ -97,11 +92,43 @@ public class VideoOptionsMenu : Menu<VideoOptionsMenu>
         base.OnBackPressed();
     }
 
-    // Detailed settings are only restored on the custom quality level
+    // Detailed settings are only restored on the custom quality level, which starts from the current ones
     private void SetCustomQualityLevel()
     {
+        if (_settings.CurrentQualityLevel == _settings.CustomQualityIndex)
+        {
+            return;
+        }
+
+        int textureQuality = _settings.TextureQuality;
+        AnisotropicFiltering anisotropicFiltering = _settings.AnisotropicFiltering;
+        int antiAliasing = _settings.AntiAliasing;
+        bool softParticles = _settings.SoftParticles;
+        ShadowQuality shadowQuality = _settings.ShadowQuality;
+        ShadowResolution shadowResolution = _settings.ShadowResolution;
+        int vSync = _settings.VSync;
+
         _settings.CurrentQualityLevel = _settings.CustomQualityIndex;
         QualityDropdown.SetValueWithoutNotify(_settings.CustomQualityIndex);
+
+        _settings.TextureQuality = textureQuality;
+        _settings.AnisotropicFiltering = anisotropicFiltering;
+        _settings.AntiAliasing = antiAliasing;
+        _settings.SoftParticles = softParticles;
+        _settings.ShadowQuality = shadowQuality;
+        _settings.ShadowResolution = shadowResolution;
+        _settings.VSync = vSync;
+    }
+
+    private void InitDetailedSettings()
+    {
+        InitTextureResolution();
+        InitAnisotropicFiltering();
+        InitAntiAliasing();
+        InitSoftParticles();
+        InitShadowQuality();
+        InitShadowResolution();
+        InitVSync();
     }
 
     private void InitDropdown(Dropdown dropdown, List<string> options, string currentOption, UnityEngine.Events.UnityAction onChanged)

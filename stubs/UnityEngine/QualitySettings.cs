@@ -52,6 +52,7 @@ namespace UnityEngine
         private const int DefaultLevel = 5;
 
         private static int _level;
+        private static Level[] _values;
 
         static QualitySettings() { ResetDefaults(); }
 
@@ -65,31 +66,28 @@ namespace UnityEngine
             }
         }
 
-        public static int masterTextureLimit { get; set; }
-        public static AnisotropicFiltering anisotropicFiltering { get; set; }
-        public static int antiAliasing { get; set; }
-        public static bool softParticles { get; set; }
-        public static ShadowQuality shadows { get; set; }
-        public static ShadowResolution shadowResolution { get; set; }
-        public static int vSyncCount { get; set; }
+        // Changes go to the current level, as in Unity: switching back to it keeps them.
+        public static int masterTextureLimit { get => _values[_level].TextureLimit; set => _values[_level].TextureLimit = value; }
+        public static AnisotropicFiltering anisotropicFiltering { get => _values[_level].Anisotropic; set => _values[_level].Anisotropic = value; }
+        public static int antiAliasing { get => _values[_level].AntiAliasing; set => _values[_level].AntiAliasing = value; }
+        public static bool softParticles { get => _values[_level].SoftParticles; set => _values[_level].SoftParticles = value; }
+        public static ShadowQuality shadows { get => _values[_level].Shadows; set => _values[_level].Shadows = value; }
+        public static ShadowResolution shadowResolution { get => _values[_level].ShadowResolution; set => _values[_level].ShadowResolution = value; }
+        public static int vSyncCount { get => _values[_level].VSync; set => _values[_level].VSync = value; }
 
         public static int GetQualityLevel() => _level;
 
-        // Switches to the level and applies its values; an index out of range changes nothing.
+        // Switches to the level and its values; an index out of range changes nothing.
         public static void SetQualityLevel(int index, bool applyExpensiveChanges = true)
         {
             if (index < 0 || index >= _levels.Length) return;
             _level = index;
-            Level level = _levels[index];
-            masterTextureLimit = level.TextureLimit;
-            anisotropicFiltering = level.Anisotropic;
-            antiAliasing = level.AntiAliasing;
-            softParticles = level.SoftParticles;
-            shadows = level.Shadows;
-            shadowResolution = level.ShadowResolution;
-            vSyncCount = level.VSync;
         }
 
-        internal static void ResetDefaults() { SetQualityLevel(DefaultLevel); }
+        internal static void ResetDefaults()
+        {
+            _values = (Level[])_levels.Clone();
+            _level = DefaultLevel;
+        }
     }
 }

@@ -43,7 +43,7 @@ namespace UnityEngine.Events
             return ReferenceEquals(closure, target) ? call : Delegate.CreateDelegate(call.GetType(), closure, call.Method);
         }
 
-        // A lambda's captured variables: a copy of the closure with its Objects of the copied hierarchy remapped.
+        // A lambda's captured variables: a copy of the closure with its Objects (and listeners) of the copied hierarchy remapped.
         private static object RemapClosure(object closure, IDictionary<object, object> remap, int depth)
         {
             Type type = closure.GetType();
@@ -53,7 +53,8 @@ namespace UnityEngine.Events
             {
                 object value = f.GetValue(closure);
                 if (value == null) continue;
-                object replaced = remap.TryGetValue(value, out object m) ? m : RemapClosure(value, remap, depth + 1);
+                object replaced = remap.TryGetValue(value, out object m) ? m
+                    : value is Delegate call ? Rebind(call, remap) : RemapClosure(value, remap, depth + 1);
                 if (ReferenceEquals(replaced, value)) continue;
                 copy ??= CloneShallow(closure);
                 f.SetValue(copy, replaced);
