@@ -46,6 +46,7 @@ namespace Example
                 case "scroll":
                     EngineHost.Scroll(Number(words[1]));
                     Frames(0);
+                    Frames(0);
                     break;
                 case "click":
                     Click(Find<Button>(words[1]));
