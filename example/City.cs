@@ -344,9 +344,10 @@ namespace Example
             weaponShop.ShopCameraTransform = Go("WeaponShopCamera", weapons.transform, 0, 2, -6).transform;
             weaponShop.ShopID = 1;
             weaponShop.ShopName = "WEAPON SHOP";
+            var previews = Go("WeaponPreviews", null, 0, -2, 6);
             foreach (string weapon in new[] { "Machine Gun", "Grenade Launcher", "Big Sword", "Flail" })
             {
-                var preview = Go("Preview" + weapon.Replace(" ", string.Empty), weapons.transform, 0, 1, 0).AddComponent<WeaponPreviewController>();
+                var preview = Go("Preview" + weapon.Replace(" ", string.Empty), previews.transform).AddComponent<WeaponPreviewController>();
                 preview.ShopID = 1;
                 preview.WeaponName = weapon;
                 preview.ChildWeapon = Inactive(Go(weapon.Replace(" ", string.Empty) + "Model", preview.transform));

@@ -49,10 +49,10 @@ namespace Example
                     Frames(0);
                     break;
                 case "click":
-                    Click(Find<Button>(words[1]));
+                    Click(Find<Button>(string.Join(" ", words.Skip(1))));
                     break;
                 case "select":
-                    Find<Selectable>(words[1]).Select();
+                    Find<Selectable>(string.Join(" ", words.Skip(1))).Select();
                     Frames(0);
                     break;
                 case "set":
