@@ -338,13 +338,13 @@ namespace Example
             spray.ShopID = 1;
             spray.ShopName = "SPRAY SHOP";
 
-            var weapons = Go("WeaponShop", null, 0, -3, 6);
+            var weapons = Go("WeaponShop", null, 0, -12, 20);
             Box(weapons, 4, 4, 4, true);
             var weaponShop = weapons.AddComponent<WeaponShopTriggerController>();
             weaponShop.ShopCameraTransform = Go("WeaponShopCamera", weapons.transform, 0, 2, -6).transform;
             weaponShop.ShopID = 1;
             weaponShop.ShopName = "WEAPON SHOP";
-            var previews = Go("WeaponPreviews", null, 0, -2, 6);
+            var previews = Go("WeaponPreviews", null, 0, -11, 14);
             foreach (string weapon in new[] { "Machine Gun", "Grenade Launcher", "Big Sword", "Flail" })
             {
                 var preview = Go("Preview" + weapon.Replace(" ", string.Empty), previews.transform).AddComponent<WeaponPreviewController>();
@@ -390,7 +390,7 @@ namespace Example
             Body(parachute.ParachuteElementsToDeploy, 1, true);
             parachute.ParachuteElementsToDeploy.AddComponent<FixedJoint>();
 
-            Item<JetPackController>("JetPack", 0, -8, 20);
+            Item<JetPackController>("JetPack", 0, -3, 60);
         }
 
         private static T Item<T>(string name, float x, float y, float z) where T : UsableItemController

@@ -71,11 +71,11 @@ namespace Example
         {
             var menu = Menu<AudioOptionsMenu>("AudioOptionsMenu");
             menu.MasterVolumeSlider = Slider(menu.transform, "MasterVolume", menu.OnMasterVolumeChanged);
-            menu.MasterVolumeValueText = Label(menu.transform, "MasterVolumeValue");
+            menu.MasterVolumeValueText = Label(menu.transform, "MasterVolumeValue", "100");
             menu.MusicVolumeSlider = Slider(menu.transform, "MusicVolume", menu.OnMusicVolumeChanged);
-            menu.MusicVolumeValueText = Label(menu.transform, "MusicVolumeValue");
+            menu.MusicVolumeValueText = Label(menu.transform, "MusicVolumeValue", "100");
             menu.FXVolumeSlider = Slider(menu.transform, "FXVolume", menu.OnFXVolumeChanged);
-            menu.FXVolumeValueText = Label(menu.transform, "FXVolumeValue");
+            menu.FXVolumeValueText = Label(menu.transform, "FXVolumeValue", "100");
             Button(menu.transform, "Back", menu.OnBackPressed);
             return menu;
         }

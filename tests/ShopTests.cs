@@ -59,7 +59,7 @@ namespace Tests
         {
             using var run = new Run();
             CoinsController.Instance.InitCoins(1000);
-            run.Do("hold S 1.5", "wait 1");
+            run.Do("hold LeftControl 2", "wait 1");
             Assert.True(MenuManager.Instance.IsMenuOnTop<WeaponShopDetailMenu>());
             Assert.Contains("Text WindowTitle \"WEAPON SHOP\"", run.Screen());
 
