@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public class VideoOptionsMenu : Menu<VideoOptionsMenu>
@@ -131,7 +132,7 @@ public class VideoOptionsMenu : Menu<VideoOptionsMenu>
         InitVSync();
     }
 
-    private void InitDropdown(Dropdown dropdown, List<string> options, string currentOption, UnityEngine.Events.UnityAction onChanged)
+    private void InitDropdown(Dropdown dropdown, List<string> options, string currentOption, UnityAction onChanged)
     {
         dropdown.onValueChanged.RemoveAllListeners();
         dropdown.ClearOptions();
@@ -141,7 +142,7 @@ public class VideoOptionsMenu : Menu<VideoOptionsMenu>
         dropdown.onValueChanged.AddListener((a) => onChanged());
     }
 
-    private void InitToggle(Toggle toggle, bool isOn, UnityEngine.Events.UnityAction onChanged)
+    private void InitToggle(Toggle toggle, bool isOn, UnityAction onChanged)
     {
         toggle.onValueChanged.RemoveAllListeners();
         toggle.isOn = isOn;

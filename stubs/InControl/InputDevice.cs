@@ -7,8 +7,6 @@ namespace InControl
     {
         public static readonly InputDevice Null = new InputDevice("None");
 
-        public string Name { get; }
-        public InputDeviceClass DeviceClass => this == Null ? InputDeviceClass.Unknown : InputDeviceClass.Controller;
         public bool AnyButtonWasPressed { get; private set; }
 
         readonly Dictionary<InputControlType, float> fed = new Dictionary<InputControlType, float>();
@@ -17,7 +15,6 @@ namespace InControl
 
         public InputDevice(string name)
         {
-            Name = name;
         }
 
         public void Vibrate(float intensity)

@@ -16,8 +16,6 @@ namespace InControl
         public override InputDeviceClass DeviceClass => InputDeviceClass.Mouse;
         internal override string Save() => "Mouse." + Control;
 
-        internal static bool IsButton(Mouse control) => control <= Mouse.Button7;
-
         internal static readonly KeyCode[] ButtonKeyCodes =
             { KeyCode.Mouse0, KeyCode.Mouse1, KeyCode.Mouse2, KeyCode.Mouse3, KeyCode.Mouse4, KeyCode.Mouse5, KeyCode.Mouse6 };
 

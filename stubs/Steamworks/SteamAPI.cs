@@ -46,8 +46,6 @@ namespace Steamworks
         {
             m_AppId = value;
         }
-
-        public static explicit operator uint(AppId_t that) => that.m_AppId;
     }
 
     public struct CGameID

@@ -18,8 +18,6 @@ namespace UnityEngine
 
         public static int targetFrameRate { get; set; } = -1;
 
-        public static bool isPlaying => true;
-
         // Sets EngineHost.QuitRequested; the host decides when to stop.
         public static void Quit() => EngineHost.QuitRequested = true;
     }

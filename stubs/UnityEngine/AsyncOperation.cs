@@ -8,7 +8,6 @@ namespace UnityEngine
         internal bool m_IsDone;
 
         public float progress => m_Progress;
-        public bool isDone => m_IsDone;
 
         // While false the load stops at 0.9, as Unity.
         public bool allowSceneActivation { get; set; } = true;

@@ -8,9 +8,7 @@ namespace UnityEngine
         private static string Text(object message) => message == null ? "Null" : message.ToString();
 
         public static void Log(object message) => EngineHost.Log(LogType.Log, Text(message));
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => EngineHost.Log(LogType.Warning, Text(message));
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => EngineHost.Log(LogType.Error, Text(message));
         public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception exception) => EngineHost.Log(LogType.Exception, exception.ToString());

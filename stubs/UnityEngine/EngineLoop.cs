@@ -208,7 +208,7 @@ namespace UnityEngine
                 return type.IsInstanceOfType(go.m_Transform) ? go.m_Transform : ReplaceTransform(go, type);
             if (addRequired)
                 foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
-                    foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
+                    foreach (Type required in new[] { require.m_Type0, require.m_Type1 })
                         if (required != null && !required.IsAbstract && go.GetComponent(required) == null)
                             AddComponent(go, required, true);
             Component c;

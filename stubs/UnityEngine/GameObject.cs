@@ -37,7 +37,6 @@ namespace UnityEngine
 
         public Transform transform => m_Transform;
         public GameObject gameObject => this;
-        public Scene scene => new Scene(m_Scene);
 
         public string tag
         {

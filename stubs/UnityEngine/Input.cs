@@ -9,27 +9,16 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> _fed = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> _held = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> _down = new HashSet<KeyCode>();
-        private static readonly HashSet<KeyCode> _up = new HashSet<KeyCode>();
         private static Vector2 _pendingMouse;
         private static float _pendingScroll;
         private static Vector2 _mouseDelta;
         private static float _scroll;
-        private static Vector3 _mousePosition;
 
         static Input() { ResetState(); }
 
         public static bool GetKey(KeyCode key) => _held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => _down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => _up.Contains(key);
 
-        public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
-
-        public static bool anyKey => _held.Count > 0;
-        public static bool anyKeyDown => _down.Count > 0;
-
-        public static Vector3 mousePosition => _mousePosition;
         public static Vector2 mouseScrollDelta => new Vector2(0f, _scroll);
 
         // Unity's default axes; "Horizontal"/"Vertical" without Unity's smoothing.
@@ -70,18 +59,14 @@ namespace UnityEngine
         internal static void Latch()
         {
             _down.Clear();
-            _up.Clear();
             foreach (KeyCode key in _fed)
                 if (!_held.Contains(key)) _down.Add(key);
-            foreach (KeyCode key in _held)
-                if (!_fed.Contains(key)) _up.Add(key);
             _held.Clear();
             _held.UnionWith(_fed);
             _mouseDelta = _pendingMouse;
             _scroll = _pendingScroll;
             _pendingMouse = Vector2.zero;
             _pendingScroll = 0f;
-            _mousePosition += new Vector3(_mouseDelta.x, _mouseDelta.y, 0f);
         }
 
         internal static void ResetState()
@@ -89,12 +74,10 @@ namespace UnityEngine
             _fed.Clear();
             _held.Clear();
             _down.Clear();
-            _up.Clear();
             _pendingMouse = Vector2.zero;
             _pendingScroll = 0f;
             _mouseDelta = Vector2.zero;
             _scroll = 0f;
-            _mousePosition = Vector3.zero;
         }
     }
 }

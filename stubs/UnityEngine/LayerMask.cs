@@ -18,7 +18,6 @@ namespace UnityEngine
             set => m_Mask = value;
         }
 
-        public static implicit operator int(LayerMask mask) => mask.m_Mask;
         public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
 
         // -1 when no layer has that name.
@@ -27,9 +26,6 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(layerName)) return -1;
             return Array.IndexOf(_layerNames, layerName);
         }
-
-        // "" for an unnamed layer.
-        public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? _layerNames[layer] ?? "" : "";
 
         public static int GetMask(params string[] layerNames)
         {

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Object (Unity engine, not available here): names, Unity's null for destroyed objects, Destroy, Instantiate, Find.
-using System;
-
 namespace UnityEngine
 {
     public class Object
@@ -36,8 +34,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object x, Object y) => !(x == y);
 
-        public static implicit operator bool(Object exists) => !IsNull(exists);
-
         public override bool Equals(object other) => other is Object o ? this == o : other == null && m_Destroyed;
 
         public override int GetHashCode() => m_InstanceID;
@@ -45,8 +41,6 @@ namespace UnityEngine
         public override string ToString() => m_Destroyed ? "null" : name + " (" + GetType().FullName + ")";
 
         public static void Destroy(Object obj, float t = 0f) => EngineLoop.Destroy(obj, t);
-
-        public static void DestroyImmediate(Object obj) => EngineLoop.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target) => EngineLoop.DontDestroyOnLoad(target);
 
@@ -56,17 +50,11 @@ namespace UnityEngine
             EngineLoop.Instantiate(original, parent, instantiateInWorldSpace, false, default, default);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
             EngineLoop.Instantiate(original, null, true, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) =>
-            EngineLoop.Instantiate(original, parent, true, true, position, rotation);
 
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
-            (T)Instantiate((Object)original, parent, worldPositionStays);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)Instantiate((Object)original, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)Instantiate((Object)original, position, rotation, parent);
 
         // Objects on active GameObjects of the loaded scenes (DontDestroyOnLoad included); T may be an interface.
         public static T FindObjectOfType<T>()
@@ -82,14 +70,6 @@ namespace UnityEngine
             for (int i = 0; i < result.Length; i++) result[i] = (T)(object)found[i];
             return result;
         }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            var found = EngineLoop.FindObjects(type, false);
-            return found.Count > 0 ? found[0] : null;
-        }
-
-        public static Object[] FindObjectsOfType(Type type) => EngineLoop.FindObjects(type, false).ToArray();
 
         internal Object CloneObject()
         {

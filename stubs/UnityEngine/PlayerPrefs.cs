@@ -33,10 +33,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => Values.ContainsKey(key);
 
-        public static void DeleteKey(string key) { Values.Remove(key); }
-
-        public static void DeleteAll() { Values.Clear(); }
-
         // One line a key: type, key and value, tab-separated, escaped.
         public static void Save()
         {

@@ -46,11 +46,6 @@ namespace UnityEngine
             fullScreen = fullscreen;
         }
 
-        public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)
-        {
-            SetResolution(width, height, fullscreen);
-        }
-
         // Engine side: the state of a freshly started player (also the cursor's).
         internal static void ResetDefaults()
         {

@@ -56,16 +56,9 @@ namespace UnityEngine
             set => rotation = Quaternion.Euler(value);
         }
 
-        public Vector3 localEulerAngles
-        {
-            get => m_LocalRotation.eulerAngles;
-            set => m_LocalRotation = Quaternion.Euler(value);
-        }
-
         public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 position)
         {
@@ -82,16 +75,12 @@ namespace UnityEngine
 
         private static float Div(float a, float b) => b == 0f ? 0f : a / b;
 
-        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-
         public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
         {
             Quaternion q = Quaternion.Euler(eulers);
             if (relativeTo == Space.Self) localRotation = m_LocalRotation * q;
             else rotation = q * rotation;
         }
-
-        public void LookAt(Transform target) => LookAt(target.position);
 
         public void LookAt(Vector3 worldPosition)
         {
@@ -133,35 +122,8 @@ namespace UnityEngine
             EngineLoop.Refresh(m_GameObject, true);
         }
 
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.m_Parent is not null) t = t.m_Parent;
-                return t;
-            }
-        }
-
-        public int childCount => m_Children.Count;
-
         public Transform GetChild(int index) => m_Children[index];
 
         public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
-
-        // A direct child by name, or a path such as "a/b"; inactive children count.
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform child in t.m_Children)
-                    if (child.name == part) { next = child; break; }
-                if (next is null) return null;
-                t = next;
-            }
-            return t;
-        }
     }
 }

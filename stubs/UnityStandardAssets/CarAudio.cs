@@ -5,11 +5,8 @@ namespace UnityStandardAssets.Vehicles.Car
 {
     public class CarAudio : MonoBehaviour
     {
-        private bool _soundPrevented;
-
         public void PreventPlayingSound()
         {
-            _soundPrevented = true;
         }
     }
 }

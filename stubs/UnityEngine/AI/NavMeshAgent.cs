@@ -12,7 +12,6 @@ namespace UnityEngine.AI
         [SerializeField] private int m_AgentTypeID;
 
         private readonly List<Vector3> _corners = new List<Vector3>();
-        private Vector3 _destination;
         private Vector3 _velocity;
 
         static NavMeshAgent()
@@ -36,12 +35,6 @@ namespace UnityEngine.AI
         {
             get => m_AgentTypeID;
             set => m_AgentTypeID = value;
-        }
-
-        public Vector3 destination
-        {
-            get => _destination;
-            set => SetDestination(value);
         }
 
         public Vector3 velocity => _velocity;
@@ -71,7 +64,6 @@ namespace UnityEngine.AI
             }
             _corners.Clear();
             _corners.Add(target);
-            _destination = target;
             return true;
         }
 
@@ -81,7 +73,6 @@ namespace UnityEngine.AI
             if (!isActiveAndEnabled || path.status == NavMeshPathStatus.PathInvalid || corners.Length == 0) return false;
             _corners.Clear();
             _corners.AddRange(corners);
-            _destination = corners[corners.Length - 1];
             return true;
         }
 

@@ -6,7 +6,6 @@ namespace UnityEngine.Audio
     public class AudioMixer : Object
     {
         private readonly Dictionary<string, float> _parameters = new Dictionary<string, float>();
-        private readonly Dictionary<string, AudioMixerGroup> _groups = new Dictionary<string, AudioMixerGroup>();
 
         // Exists only for the example: Unity makes mixers as assets. Each exposed parameter starts at 0 dB.
         public AudioMixer(string name, params string[] exposedParameters)
@@ -27,14 +26,6 @@ namespace UnityEngine.Audio
                 return false;
             _parameters[name] = value;
             return true;
-        }
-
-        // The stand-in has no group layout: each path names one group of this mixer.
-        public AudioMixerGroup[] FindMatchingGroups(string subPath)
-        {
-            if (!_groups.TryGetValue(subPath, out AudioMixerGroup group))
-                _groups[subPath] = group = new AudioMixerGroup(this, subPath);
-            return new[] { group };
         }
     }
 }

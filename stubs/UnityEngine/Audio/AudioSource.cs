@@ -1,13 +1,10 @@
 // Stand-in for UnityEngine's AudioSource (Unity engine, not available here): plays its clip silently for the clip's
 // length in unscaled time times pitch (looping if set), pauses, and stops when disabled; time is counted lazily.
-using UnityEngine.Audio;
-
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
     {
         [SerializeField] private AudioClip m_audioClip;
-        [SerializeField] private AudioMixerGroup m_OutputAudioMixerGroup;
         [SerializeField] private bool m_PlayOnAwake = true;
         [SerializeField] private bool m_Loop;
         [SerializeField] private float m_Volume = 1f;
@@ -20,7 +17,6 @@ namespace UnityEngine
         private float _stamp;
 
         public AudioClip clip { get => m_audioClip; set => m_audioClip = value; }
-        public AudioMixerGroup outputAudioMixerGroup { get => m_OutputAudioMixerGroup; set => m_OutputAudioMixerGroup = value; }
         public bool playOnAwake { get => m_PlayOnAwake; set => m_PlayOnAwake = value; }
         public bool loop { get => m_Loop; set => m_Loop = value; }
         public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
@@ -35,12 +31,6 @@ namespace UnityEngine
         public bool isPlaying
         {
             get { Advance(); return _playing && !_paused; }
-        }
-
-        public float time
-        {
-            get { Advance(); return _time; }
-            set { Advance(); _time = value; }
         }
 
         public void Play()

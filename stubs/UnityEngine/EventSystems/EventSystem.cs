@@ -13,8 +13,6 @@ namespace UnityEngine.EventSystems
 
         public static EventSystem current => m_EventSystems.Count > 0 ? m_EventSystems[m_EventSystems.Count - 1] : null;
 
-        public GameObject currentSelectedGameObject => m_CurrentSelected;
-
         public bool alreadySelecting => m_SelectionGuard;
 
         public void SetSelectedGameObject(GameObject selected) =>

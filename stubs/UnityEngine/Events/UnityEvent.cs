@@ -18,12 +18,6 @@ namespace UnityEngine.Events
 
         internal void AddCall(Delegate call) => m_Calls.Add(call);
 
-        internal void RemoveCall(Delegate call)
-        {
-            int i = m_Calls.IndexOf(call);
-            if (i >= 0) m_Calls.RemoveAt(i);
-        }
-
         // For Instantiate: a copy whose listeners on objects of the copied hierarchy point at the copies.
         internal UnityEventBase Clone(IDictionary<object, object> remap)
         {
@@ -71,7 +65,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => AddCall(call);
-        public void RemoveListener(UnityAction call) => RemoveCall(call);
 
         public void Invoke()
         {
@@ -82,7 +75,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => AddCall(call);
-        public void RemoveListener(UnityAction<T0> call) => RemoveCall(call);
 
         public void Invoke(T0 arg0)
         {

@@ -21,17 +21,6 @@ namespace UnityEngine
         // The Rigidbody on this object or its nearest parent.
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
-        public Bounds bounds
-        {
-            get
-            {
-                GetWorldBox(out Vector3 min, out Vector3 max);
-                Bounds b = new Bounds();
-                b.SetMinMax(min, max);
-                return b;
-            }
-        }
-
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) =>
             PhysicsWorld.RaycastCollider(this, ray.origin, ray.direction, maxDistance, out hitInfo);
 

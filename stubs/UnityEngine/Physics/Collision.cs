@@ -19,21 +19,15 @@ namespace UnityEngine
         public ContactPoint[] contacts { get; }
         public Collider collider => m_Collider;
         public Rigidbody rigidbody => m_Rigidbody;
-        public Transform transform => m_Rigidbody != null ? m_Rigidbody.transform : m_Collider.transform;
-        public GameObject gameObject => m_Rigidbody != null ? m_Rigidbody.gameObject : m_Collider.gameObject;
     }
 
     public struct ContactPoint
     {
-        internal ContactPoint(Vector3 point, Vector3 normal)
+        internal ContactPoint(Vector3 point)
         {
             this.point = point;
-            this.normal = normal;
         }
 
         public Vector3 point { get; }
-
-        // Points from the other collider toward the receiving one.
-        public Vector3 normal { get; }
     }
 }

@@ -88,9 +88,7 @@ namespace UnityEngine
                 exit = Mathf.Min(exit, t2);
             }
             if (axis < 0 || enter > exit || enter < 0f || enter > maxDistance) return false;
-            Vector3 normal = Vector3.zero;
-            normal[axis] = d[axis] > 0f ? -1f : 1f;
-            hitInfo = new RaycastHit(collider, origin + d * enter, normal, enter);
+            hitInfo = new RaycastHit(collider, origin + d * enter, enter);
             return true;
         }
 
@@ -243,12 +241,7 @@ namespace UnityEngine
             Vector3 otherVelocity = other.Body != null ? other.Body.StepVelocity : Vector3.zero;
             Vector3 lo = Vector3.Max(self.Min, other.Min), hi = Vector3.Min(self.Max, other.Max);
             Vector3 point = (lo + hi) * 0.5f;
-            Vector3 selfCenter = (self.Min + self.Max) * 0.5f, otherCenter = (other.Min + other.Max) * 0.5f;
-            Vector3 overlap = hi - lo;
-            int axis = overlap.x <= overlap.y && overlap.x <= overlap.z ? 0 : overlap.y <= overlap.z ? 1 : 2;
-            Vector3 normal = Vector3.zero;
-            normal[axis] = selfCenter[axis] >= otherCenter[axis] ? 1f : -1f;
-            return new Collision(other.Collider, other.Body, otherVelocity - selfVelocity, new ContactPoint(point, normal));
+            return new Collision(other.Collider, other.Body, otherVelocity - selfVelocity, new ContactPoint(point));
         }
 
         // To the collider's GameObject, and to its Rigidbody's GameObject when that is another one.

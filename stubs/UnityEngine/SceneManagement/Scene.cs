@@ -1,12 +1,9 @@
 // Stand-in for UnityEngine.SceneManagement's Scene and LoadSceneMode (Unity engine, not available here): a handle on a loaded scene.
-using System.Collections.Generic;
-
 namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single = 0,
-        Additive = 1
+        Single = 0
     }
 
     // Engine-internal: what a Scene handle points at (a registered scene, DontDestroyOnLoad, or the prefab home).
@@ -32,17 +29,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(SceneData data) { m_Data = data; }
 
         public string name => m_Data?.m_Name;
-        public bool isLoaded => m_Data != null && m_Data.m_IsLoaded;
-        public GameObject[] GetRootGameObjects()
-        {
-            var roots = new List<GameObject>();
-            foreach (GameObject go in EngineLoop.AllObjects())
-                if (go.m_Scene == m_Data && go.m_Transform.m_Parent is null) roots.Add(go);
-            return roots.ToArray();
-        }
-
-        public static bool operator ==(Scene a, Scene b) => a.m_Data == b.m_Data;
-        public static bool operator !=(Scene a, Scene b) => a.m_Data != b.m_Data;
         public override bool Equals(object other) => other is Scene s && s.m_Data == m_Data;
         public override int GetHashCode() => m_Data?.m_Handle ?? 0;
     }

@@ -8,12 +8,6 @@ namespace UnityEngine.UI
         [SerializeField] private bool m_Interactable = true;
         [SerializeField] private Graphic m_TargetGraphic;
 
-        public bool interactable
-        {
-            get => m_Interactable;
-            set => m_Interactable = value;
-        }
-
         // Unity's editor sets the target graphic to the object's own Graphic when the component is added.
         public Graphic targetGraphic
         {

@@ -45,8 +45,6 @@ namespace UnityEngine.UI
             set => m_OnValueChanged = value;
         }
 
-        public virtual void SetValueWithoutNotify(float input) => Set(input, false);
-
         private float ClampValue(float input)
         {
             float newValue = Mathf.Clamp(input, minValue, maxValue);

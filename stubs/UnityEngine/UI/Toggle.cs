@@ -20,8 +20,6 @@ namespace UnityEngine.UI
             set => Set(value);
         }
 
-        public void SetIsOnWithoutNotify(bool value) => Set(value, false);
-
         private void Set(bool value, bool sendCallback = true)
         {
             if (m_IsOn == value)
