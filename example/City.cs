@@ -176,7 +176,7 @@ namespace Example
             Box(water, 400, 20, 200, true, -10);
 
             Box(Go("SeaFloor", null, 0, -21, 100, GroundLayer), 400, 2, 200);
-            Box(Go("Land", null, 0, -1, -100, GroundLayer), 400, 2, 200);
+            Box(Go("Land", null, 0, -11, -100, GroundLayer), 400, 22, 200);
 
             var boat = Go("Boat", null, 0, 0.3f, 60, VehiclesLayer);
             Box(boat, 2, 1, 4);

@@ -1,4 +1,4 @@
-// Not part of Unity: the calls that exist only for the example program and the tests (scenes, frames, input, reset, logs).
+// Part of the Unity stand-in but not of Unity: the calls that exist only for the example program and the tests (scenes, frames, input, reset, logs).
 using System;
 using System.IO;
 

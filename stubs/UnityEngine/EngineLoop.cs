@@ -1,4 +1,4 @@
-// Not part of Unity: the engine's inside — objects and scenes, the life cycle, the frame loop, coroutines, Destroy and Instantiate.
+// Stand-in for the Unity engine's inside, not part of its API: objects and scenes, the life cycle, the frame loop, coroutines, Destroy and Instantiate.
 using System;
 using System.Collections;
 using System.Collections.Generic;
