@@ -23,8 +23,11 @@ public class MusicManager : MonoBehaviour
 
         Instance = this;
         DontDestroyOnLoad(gameObject);
+    }
 
-        _audioSource = GetComponent<AudioSource>();
+    void Start()
+    {
+        InitAudio();
     }
 
     void OnDestroy()
@@ -59,6 +62,11 @@ public class MusicManager : MonoBehaviour
     {
         _isPaused = false;
         PlayNextSong();
+    }
+
+    private void InitAudio()
+    {
+        _audioSource = GetComponent<AudioSource>();
     }
 
     private void PlayNextSong()
