@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Audio;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
@@ -30,11 +28,6 @@ namespace Example
             var go = EngineHost.NewPrefab(name);
             go.layer = layer;
             return go;
-        }
-
-        public static T Add<T>(GameObject go) where T : Component
-        {
-            return go.AddComponent<T>();
         }
 
         public static GameObject Inactive(GameObject go)
@@ -152,11 +145,6 @@ namespace Example
         public static T Menu<T>(string name) where T : Menu
         {
             return Prefab(name).AddComponent<T>();
-        }
-
-        public static void Fill<T>(List<T> list, params T[] items)
-        {
-            list.AddRange(items);
         }
     }
 }
