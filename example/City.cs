@@ -16,7 +16,9 @@ namespace Example
         {
             Go("EventSystem").AddComponent<EventSystem>();
             Managers();
-            Menus.Manager(Menus.PauseMenu(), Menus.ClothesShopMenu(), Menus.SprayShopMenu(), Menus.WeaponShopMenu()).MenuPrefabs.AddRange(Menus.Options());
+            Menus.Manager(Menus.PauseMenu(), Menus.ShopMenu<ClothesShopDetailMenu, ClothDetailUIController>("ClothesShopMenu", "ClothItem"),
+                Menus.ShopMenu<SprayShopDetailMenu, SprayDetailUIController>("SprayShopMenu", "SprayItem"),
+                Menus.ShopMenu<WeaponShopDetailMenu, WeaponDetailUIController>("WeaponShopMenu", "WeaponItem")).MenuPrefabs.AddRange(Menus.Options());
 
             var ui = Go("UI");
             var game = Go("Game");

@@ -133,58 +133,34 @@ namespace Example
             return item;
         }
 
-        // Shops: the list menu and the prefab of one of its elements
-
-        public static ClothesShopDetailMenu ClothesShopMenu()
+        // Shops: the list menu and the prefab of one of its elements. The three shop menus, and their elements,
+        // share their fields' names but not a type.
+        public static TMenu ShopMenu<TMenu, TElement>(string name, string elementName) where TMenu : Menu where TElement : Component
         {
-            var menu = Menu<ClothesShopDetailMenu>("ClothesShopMenu");
-            ShopWindow(menu, menu.OnBackPressed, out menu.WindowTitle, out menu.HelpInfoLabel, out menu.BuyHelpInfo, out menu.EquipHelpInfo, out menu.ContentGrid);
-            var element = ShopElement<ClothDetailUIController>("ClothItem", out var button, out var owned, out var equipped, out var title, out var price);
-            element.Button = button; element.OwnedIcon = owned; element.EquippedIcon = equipped; element.TitleText = title; element.PriceValueText = price;
-            menu.ElementPrefab = element.gameObject;
-            return menu;
-        }
+            TMenu shop = Menu<TMenu>(name);
+            dynamic menu = shop;
+            menu.WindowTitle = Label(shop.transform, "WindowTitle");
+            menu.HelpInfoLabel = Label(shop.transform, "HelpInfo");
+            menu.BuyHelpInfo = Label(shop.transform, "BuyHelp", "BUY").gameObject;
+            menu.EquipHelpInfo = Label(shop.transform, "EquipHelp", "EQUIP").gameObject;
+            menu.ContentGrid = Go("Grid", shop.transform).transform;
+            Button(shop.transform, "Back", shop.OnBackPressed);
 
-        public static SprayShopDetailMenu SprayShopMenu()
-        {
-            var menu = Menu<SprayShopDetailMenu>("SprayShopMenu");
-            ShopWindow(menu, menu.OnBackPressed, out menu.WindowTitle, out menu.HelpInfoLabel, out menu.BuyHelpInfo, out menu.EquipHelpInfo, out menu.ContentGrid);
-            var element = ShopElement<SprayDetailUIController>("SprayItem", out var button, out var owned, out var equipped, out var title, out var price);
-            element.Button = button; element.OwnedIcon = owned; element.EquippedIcon = equipped; element.TitleText = title; element.PriceValueText = price;
-            menu.ElementPrefab = element.gameObject;
-            return menu;
-        }
-
-        public static WeaponShopDetailMenu WeaponShopMenu()
-        {
-            var menu = Menu<WeaponShopDetailMenu>("WeaponShopMenu");
-            ShopWindow(menu, menu.OnBackPressed, out menu.WindowTitle, out menu.HelpInfoLabel, out menu.BuyHelpInfo, out menu.EquipHelpInfo, out menu.ContentGrid);
-            var element = ShopElement<WeaponDetailUIController>("WeaponItem", out var button, out var owned, out var equipped, out var title, out var price);
-            element.Button = button; element.OwnedIcon = owned; element.EquippedIcon = equipped; element.TitleText = title; element.PriceValueText = price;
-            menu.ElementPrefab = element.gameObject;
-            return menu;
-        }
-
-        private static void ShopWindow(Menu menu, UnityEngine.Events.UnityAction back, out UnityEngine.UI.Text title, out UnityEngine.UI.Text help, out GameObject buyHelp, out GameObject equipHelp, out Transform grid)
-        {
-            title = Label(menu.transform, "WindowTitle");
-            help = Label(menu.transform, "HelpInfo");
-            buyHelp = Label(menu.transform, "BuyHelp", "BUY").gameObject;
-            equipHelp = Label(menu.transform, "EquipHelp", "EQUIP").gameObject;
-            grid = Go("Grid", menu.transform).transform;
-            Button(menu.transform, "Back", back);
-        }
-
-        private static T ShopElement<T>(string name, out UnityEngine.UI.Button button, out GameObject owned, out GameObject equipped, out UnityEngine.UI.Text title, out UnityEngine.UI.Text price) where T : Component
-        {
-            var go = Prefab(name);
+            var go = Prefab(elementName);
             go.AddComponent<UnityEngine.UI.Image>();
-            button = go.AddComponent<UnityEngine.UI.Button>();
-            owned = Image(go.transform, "Owned", Icon("Owned")).gameObject;
-            equipped = Image(go.transform, "Equipped", Icon("Equipped")).gameObject;
-            title = Label(go.transform, "Title");
-            price = Label(go.transform, "Price");
-            return go.AddComponent<T>();
+            var button = go.AddComponent<UnityEngine.UI.Button>();
+            var owned = Image(go.transform, "Owned", Icon("Owned")).gameObject;
+            var equipped = Image(go.transform, "Equipped", Icon("Equipped")).gameObject;
+            var title = Label(go.transform, "Title");
+            var price = Label(go.transform, "Price");
+            dynamic element = go.AddComponent<TElement>();
+            element.Button = button;
+            element.OwnedIcon = owned;
+            element.EquippedIcon = equipped;
+            element.TitleText = title;
+            element.PriceValueText = price;
+            menu.ElementPrefab = go;
+            return shop;
         }
     }
 }
