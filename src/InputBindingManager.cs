@@ -57,6 +57,7 @@ public class InputBindingManager : MonoBehaviour
     /// </summary>
     public void SaveSettings()
     {
+        SaveSharkBindings();
         PlayerPrefs.Save();
     }
 

@@ -187,12 +187,22 @@ namespace Tests
         [Fact]
         public void ResetBringsTheDefaultBindingsBack()
         {
-            using var run = new Run(Scenes.MainMenu);
-            run.Do("click Options", "click Controls", "click OpenJaw", "press Q");
-            Assert.Contains("Button OpenJaw [Q]", run.Screen());
-            run.Do("click Reset");
-            Assert.Contains("Button OpenJaw [E]", run.Screen());
-            Assert.Equal("E", InputBindingManager.Instance.SharkInputActionSet.OpenJaw.Bindings[0].Name);
+            string data;
+            using (var run = new Run(Scenes.MainMenu))
+            {
+                data = run.DataPath;
+                run.Do("click Options", "click Controls", "click OpenJaw", "press Q");
+                Assert.Contains("Button OpenJaw [Q]", run.Screen());
+                run.Do("click Reset");
+                Assert.Contains("Button OpenJaw [E]", run.Screen());
+                Assert.Equal("E", InputBindingManager.Instance.SharkInputActionSet.OpenJaw.Bindings[0].Name);
+                run.Do("click Back");
+            }
+
+            using (var run = new Run(Scenes.City, data))
+            {
+                Assert.Equal("E", InputBindingManager.Instance.SharkInputActionSet.OpenJaw.Bindings[0].Name);
+            }
         }
     }
 }
