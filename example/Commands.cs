@@ -34,10 +34,10 @@ namespace Example
                     Frames(Number(words[1]));
                     break;
                 case "press":
-                    Hold(Key(words[1]), 0);
+                    Hold(Keys(words[1]), 0);
                     break;
                 case "hold":
-                    Hold(Key(words[1]), Number(words[2]));
+                    Hold(Keys(words[1]), Number(words[2]));
                     break;
                 case "mouse":
                     EngineHost.MoveMouse(Number(words[1]), Number(words[2]));
@@ -75,9 +75,10 @@ namespace Example
             return float.Parse(word, CultureInfo.InvariantCulture);
         }
 
-        private static KeyCode Key(string word)
+        // One key, or several joined by '+'
+        private static KeyCode[] Keys(string word)
         {
-            return (KeyCode)Enum.Parse(typeof(KeyCode), word, true);
+            return word.Split('+').Select(k => (KeyCode)Enum.Parse(typeof(KeyCode), k, true)).ToArray();
         }
 
         // Runs the given seconds of game time, and at least one frame
@@ -90,11 +91,17 @@ namespace Example
             }
         }
 
-        private static void Hold(KeyCode key, float seconds)
+        private static void Hold(KeyCode[] keys, float seconds)
         {
-            EngineHost.SetKey(key, true);
+            foreach (KeyCode key in keys)
+            {
+                EngineHost.SetKey(key, true);
+            }
             Frames(seconds);
-            EngineHost.SetKey(key, false);
+            foreach (KeyCode key in keys)
+            {
+                EngineHost.SetKey(key, false);
+            }
             Frames(0);
         }
 

@@ -49,10 +49,7 @@ namespace Tests
         public void TheOverlayPausesTheGame()
         {
             using var run = new Run();
-            EngineHost.SetKey(KeyCode.LeftShift, true);
-            run.Do("press Tab");
-            EngineHost.SetKey(KeyCode.LeftShift, false);
-            run.Do("wait 0.1");
+            run.Do("press LeftShift+Tab", "wait 0.1");
             Assert.True(GameController.Instance.IsPaused);
             Assert.True(MenuManager.Instance.IsMenuOnTop<PauseMenu>());
         }
