@@ -525,6 +525,7 @@ public class AICharacterController : MonoBehaviour,IWaterCompatible,IBiteCompati
 		_fearAudioWaiting = true;
 		float randomDelay = UnityEngine.Random.Range(0.0f, _maximumFearAudioDelay);
 		yield return new WaitForSeconds(randomDelay);
+		_fearAudioWaiting = false;
 
 		if(!RagdollEnabled && !_audioSourceFear.isPlaying)
 		{

@@ -293,7 +293,7 @@ public class AIPoliceCharacterController : AICharacterController
     private void ManageCentralReport()
     {
         float sharkToCopDist = Vector3.Distance(_sharkTransform.position, transform.position);
-        if (sharkToCopDist < _sharkVisionDistance)
+        if (sharkToCopDist < _sharkVisionDistance && !RagdollEnabled)
         {
             PoliceManager.Instance.ReportSharkVision();
         }

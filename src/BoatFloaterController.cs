@@ -13,6 +13,7 @@ public class BoatFloaterController : MonoBehaviour, IWaterCompatible
     void Start()
     {
         _rigidbody = GetComponent<Rigidbody>();
+        _normalDrag = _rigidbody.drag;
         _rigidbody.drag = _waterDrag;
         _rigidbody.useGravity = false;
         _waterSplashPoolController = FindObjectOfType<WaterSplashPoolController>();

@@ -100,7 +100,7 @@ public class ExplodableCar : MonoBehaviour
             if (_carAudio != null)
             {
                 _carAudio.PreventPlayingSound();
-                Object.Destroy(_carAIControl);
+                Object.Destroy(_carAudio);
             }
             if (_carController != null)
             {

@@ -165,6 +165,7 @@ public class GameController : MonoBehaviour
         if (InControl.InputManager.ActiveDevice.AnyButtonWasPressed || InControl.InputManager.AnyKeyIsPressed)
         {
             SceneManager.LoadSceneAsync(_gameOverSceneName);
+            CanRestartGame = false;
             
             if (MusicManager.Instance != null)
             {
@@ -182,7 +183,7 @@ public class GameController : MonoBehaviour
 
         if (File.Exists(Application.persistentDataPath + "/" + _saveFileName))
         {
-            FileStream fs = File.Open(Application.persistentDataPath + "/" + _saveFileName, FileMode.Open);
+            using FileStream fs = File.Open(Application.persistentDataPath + "/" + _saveFileName, FileMode.Open);
 
             SaveData data = (SaveData)bf.Deserialize(fs);
 

@@ -34,8 +34,7 @@ public class GameOverNotificationFXController : MonoBehaviour
     {
         if (_currentNotificationLabel != null)
         {
-            StopCoroutine(PopUpCoroutine());
-            StopCoroutine(ShakeCoroutine());
+            StopAllCoroutines();
         }
         _currentNotificationLabel = notificationLabel;
         _currentNotificationLabel.transform.localScale = _startVector;

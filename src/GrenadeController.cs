@@ -12,6 +12,7 @@ public class GrenadeController : MonoBehaviour {
     float _minTimeBeforeExplosion = 0.1f;
     float _maxTimeAlive = 4.0f;
     float _timeAlive;
+    bool _exploded;
     float _explosionRadius = 10.0f;
     float _characterHitForce = 30.0f;
     float _bitableObjectHitForce = 7.0f;
@@ -43,6 +44,12 @@ public class GrenadeController : MonoBehaviour {
 
     void Explode()
     {
+        if (_exploded)
+        {
+            return;
+        }
+        _exploded = true;
+
         if(_audioSourceExplosion.isPlaying == false)
         {
             _audioSourceExplosion.Play();

@@ -6,7 +6,7 @@ public static class HierarchyHelper
     {
         T component = obj.GetComponent<T>();
 
-        if (component != null)
+        if (component as Object != null)
         {
             return component;
         }

@@ -125,7 +125,10 @@ public class JetPackController : UsableItemController
                 _playThrustAudioCoroutine = null;
             }
 
-            _stopThrustAudioCoroutine = StartCoroutine(StopThrustAudioCoroutine());
+            if (_stopThrustAudioCoroutine == null)
+            {
+                _stopThrustAudioCoroutine = StartCoroutine(StopThrustAudioCoroutine());
+            }
 
             _shark.ThrustSteady();
         }

@@ -90,7 +90,10 @@ public class ParachuteController : UsableItemController
 
     public override void DropEquipment()
     {
-        ReployParachute();
+        if (_deployed)
+        {
+            ReployParachute();
+        }
 
         GadgetHelpInfoController.Instance.HideHelpInfo();
 

@@ -28,6 +28,12 @@ public class PoliceBulletFXElementController : FXParticleElementController
         }
     }
 
+    public override void InitElement(FXPoolController parentPool)
+    {
+        base.InitElement(parentPool);
+        _currentLifetime = 0f;
+    }
+
     protected void Move()
     {
         base.transform.position += base.transform.forward * _bulletSpeed * Time.deltaTime;

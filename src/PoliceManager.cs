@@ -79,9 +79,9 @@ public class PoliceManager : MonoBehaviour
 
     public void DeclareMurder(AICharacterController murderedCharacter, Vector3 murderWorldPosition, int nbMurder = 1)
     {
-        if (murderedCharacter != null && murderedCharacter.GetComponent<AIPoliceCharacterController>() != null)
+        if (murderedCharacter == null || murderedCharacter.GetComponent<AIPoliceCharacterController>() != null)
         {
-            _currentNbcopsAlive--;
+            _currentNbcopsAlive -= nbMurder;
         }
         else if (murderedCharacter != null && !murderedCharacter.IsPanicking)
         {
@@ -192,8 +192,8 @@ public class PoliceManager : MonoBehaviour
             UpdateWantedStarDisplay();
 
             _currentMurderCountTrigger -= _currentNbCarSent * 4;
-            _currentNbCarSent -= 2;
             _nbMaxCopsAuthorized -= _currentNbCarSent * 4;
+            _currentNbCarSent -= 2;
             _currentMurderCount = _currentMurderCountTrigger - (_currentNbCarSent * 4);
 
             if (_sharkWantedLevel == 0)

@@ -30,6 +30,11 @@ public class RopeController : MonoBehaviour
         BuildRope();
     }
 
+    private void Awake()
+    {
+        line = GetComponent<LineRenderer>();
+    }
+
     private void Update()
     {
     }
@@ -132,7 +137,7 @@ public class RopeController : MonoBehaviour
     private void DestroyRope()
     {
         rope = false;
-        for (var i = 0; i < joints.Length - 1; i++)
+        for (var i = 0; i < joints.Length; i++)
         {
             Destroy(joints[i]);
         }

@@ -225,7 +225,7 @@ public class TutorialManager : MonoBehaviour
         
         while (tuto.anchoredPosition.x < _showUIXOffset) {
             tuto.anchoredPosition = new Vector2(tuto.anchoredPosition.x + _UIslideStepValue, tuto.anchoredPosition.y);
-            yield return _UIslideStepDelay;
+            yield return new WaitForSeconds(_UIslideStepDelay);
         }
 
         tuto.anchoredPosition = new Vector2(_showUIXOffset, tuto.anchoredPosition.y);
@@ -239,7 +239,7 @@ public class TutorialManager : MonoBehaviour
         while (tuto.anchoredPosition.x > _hideUIXOffset)
         {
             tuto.anchoredPosition = new Vector2(tuto.anchoredPosition.x - _UIslideStepValue, tuto.anchoredPosition.y);
-            yield return _UIslideStepDelay;
+            yield return new WaitForSeconds(_UIslideStepDelay);
         }
 
         tuto.anchoredPosition = new Vector2(_hideUIXOffset, tuto.anchoredPosition.y);
@@ -312,7 +312,7 @@ public class TutorialManager : MonoBehaviour
 
     private IEnumerator HideEquipmentInSeconds()
     {
-        yield return new WaitForSeconds(_equipmentDuration);
+        yield return new WaitForSeconds(_equipmentDelay + _equipmentDuration);
         TriggerHideEquipment();
     }
 
