@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Example;
 using UnityEngine;
@@ -89,6 +90,7 @@ namespace Tests
         public void MoreMurdersRaiseTheLevelAndABlownUpPoliceCarCountsItsCops()
         {
             using var run = new Run();
+            AICharacterController woman = Civilian("Civilian_women");
             run.Do("wait 1");
             Run.Head(new Vector3(-30, 0.75f, -10));
             Civilian("Civilian_men").TakeDamageFromRangeWeapon(Vector3.forward, Vector3.zero, null);
@@ -98,6 +100,32 @@ namespace Tests
             run.Do("wait 2.1");
             Assert.Contains("Image Star2 [StarFull]\nImage Star3 [StarEmpty]", run.Screen());
             Assert.Equal("Burnt", car.GetComponent<MeshRenderer>().sharedMaterial.name);
+
+            // Unseen, the level falls back to one star; five murders raise it again, and the cars that come
+            // only fill the room that the twelve cops (less the four killed) leave under two stars' sixteen
+            Run.Head(new Vector3(0, -3, 190));
+            for (int i = 0; i < 120 && !run.Screen().Contains("Star2 [StarEmpty]"); i++)
+            {
+                run.Do("wait 0.5");
+            }
+            Assert.Contains("Image Star1 [StarFull]\nImage Star2 [StarEmpty]", run.Screen());
+            Assert.Equal(12, Object.FindObjectsOfType<AIPoliceCharacterController>().Length);
+            Run.Head(woman.transform.position + new Vector3(0, 0.75f, -20));
+            run.Do("wait 0.1");
+            woman.TakeDamageFromRangeWeapon(Vector3.forward, woman.HipsTransform.position, null);
+            foreach (AIPoliceCharacterController cop in Object.FindObjectsOfType<AIPoliceCharacterController>().Take(4))
+            {
+                cop.TakeDamageFromRangeWeapon(Vector3.forward * 600, cop.HipsTransform.position, null);
+            }
+            Run.Head(new Vector3(0, -3, 190));
+            var cars = new HashSet<PoliceVehicleController>();
+            for (int i = 0; i < 30; i++)
+            {
+                run.Do("wait 0.5");
+                cars.UnionWith(Object.FindObjectsOfType<PoliceVehicleController>());
+            }
+            Assert.Contains("Image Star2 [StarFull]\nImage Star3 [StarEmpty]", run.Screen());
+            Assert.Equal(2, cars.Count);
         }
 
         [Fact]

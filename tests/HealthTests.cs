@@ -2,6 +2,8 @@ using System.IO;
 using System.Linq;
 using Example;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -13,6 +15,12 @@ namespace Tests
         public void ACopsBulletsTakeLifeOffTheBar()
         {
             using var run = new Run();
+            // Every bullet of the pool flies out its lifetime once, then is fired again by the cop
+            for (int i = 0; i < 30; i++)
+            {
+                PoliceBulletPoolController.Instance.InstantiateElement(new Vector3(0, 50, 0), Vector3.up);
+            }
+            run.Do("wait 6");
             Run.Head(new Vector3(0, 0.75f, -30));
             Object.Instantiate(PoliceManager.Instance.CopPrefabs[0], new Vector3(0, 0, -50), Quaternion.identity);
             run.Do("wait 5");
@@ -62,8 +70,13 @@ namespace Tests
 
             run.Do("press W");
             Assert.Equal(Scenes.City, run.Scene);
-            run.Do("wait 1", "press W", "wait 0.2");
+            int loads = 0;
+            UnityAction<Scene, LoadSceneMode> counter = (scene, mode) => loads++;
+            SceneManager.sceneLoaded += counter;
+            run.Do("wait 1", "hold W 0.2", "wait 0.2");
+            SceneManager.sceneLoaded -= counter;
             Assert.Equal(Scenes.GameOver, run.Scene);
+            Assert.Equal(1, loads);
             Assert.False(GameController.Instance.GameOver);
             Assert.Contains("Text Coins \"77\"", run.Screen());
             Assert.True(MusicManager.Instance.GetComponent<AudioSource>().isPlaying);
