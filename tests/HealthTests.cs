@@ -16,7 +16,7 @@ namespace Tests
         {
             using var run = new Run();
             // Every bullet of the pool flies out its lifetime once, then is fired again by the cop
-            for (int i = 0; i < 30; i++)
+            for (int i = 0; i < PoliceBulletPoolController.Instance.NbElements; i++)
             {
                 PoliceBulletPoolController.Instance.InstantiateElement(new Vector3(0, 50, 0), Vector3.up);
             }
