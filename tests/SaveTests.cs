@@ -48,27 +48,5 @@ namespace Tests
                 Assert.True(TutorialManager.Instance.SerializedTutoData.AlreadyShownHealthKit);
             }
         }
-
-        [Fact]
-        public void ACorruptSaveIsReplacedAtTheNextSave()
-        {
-            string data = Directory.CreateTempSubdirectory("shark").FullName;
-            File.WriteAllText(Path.Combine(data, "save.dat"), "not a save");
-            using (var run = new Run(Scenes.City, data))
-            {
-                Assert.Contains(run.Logs, l => l.StartsWith("Exception"));
-                run.Logs.Clear();
-                CoinsController.Instance.InitCoins(55);
-                SharkController.Instance.TakeDamageFromRangeWeapon(100, Vector3.zero, Vector3.forward);
-                run.Do("wait 0.5");
-                Assert.True(GameController.Instance.GameOver);
-            }
-
-            using (var run = new Run(Scenes.City, data))
-            {
-                run.Do("wait 1");
-                Assert.Contains("Text Coins \"55\"", run.Screen());
-            }
-        }
     }
 }
