@@ -123,8 +123,8 @@ public class GameController : MonoBehaviour
         // force 60 fps to prevent fps deaths
         Application.targetFrameRate = 60;
 
-        LoadProgress();
         InitAudio();
+        LoadProgress();
     }
 
     void OnDestroy()

@@ -48,5 +48,26 @@ namespace Tests
                 Assert.True(TutorialManager.Instance.SerializedTutoData.AlreadyShownHealthKit);
             }
         }
+
+        [Fact]
+        public void WithACorruptSaveThePauseMenuStillExitsAndSaves()
+        {
+            string data = Directory.CreateTempSubdirectory("shark").FullName;
+            File.WriteAllText(Path.Combine(data, "save.dat"), "not a save");
+            using (var run = new Run(Scenes.City, data))
+            {
+                Assert.Contains(run.Logs, l => l.StartsWith("Exception"));
+                run.Logs.Clear();
+                CoinsController.Instance.InitCoins(55);
+                run.Do("press Escape", "click Exit", "wait 0.1");
+                Assert.Equal(Scenes.MainMenu, run.Scene);
+            }
+
+            using (var run = new Run(Scenes.City, data))
+            {
+                run.Do("wait 1");
+                Assert.Contains("Text Coins \"55\"", run.Screen());
+            }
+        }
     }
 }
