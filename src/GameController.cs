@@ -193,8 +193,6 @@ public class GameController : MonoBehaviour
             SprayManager.Instance.LoadSavedData(data.SprayColorsData);
             HealthKitManager.Instance.LoadSavedData(data.HealthKitData);
             TutorialManager.Instance.LoadSavedData(data.TutoData);
-
-            fs.Close();
         }
     }
 
