@@ -81,7 +81,10 @@ public class JetPackController : UsableItemController
                 _playThrustAudioCoroutine = null;
             }
 
-            _stopThrustAudioCoroutine = StartCoroutine(StopThrustAudioCoroutine());
+            if (_stopThrustAudioCoroutine == null)
+            {
+                _stopThrustAudioCoroutine = StartCoroutine(StopThrustAudioCoroutine());
+            }
 
             _shark.DeactivateAllThrusters();
         }
@@ -159,7 +162,10 @@ public class JetPackController : UsableItemController
             _playThrustAudioCoroutine = null;
         }
 
-        _stopThrustAudioCoroutine = StartCoroutine(StopThrustAudioCoroutine());
+        if (_stopThrustAudioCoroutine == null)
+        {
+            _stopThrustAudioCoroutine = StartCoroutine(StopThrustAudioCoroutine());
+        }
 
         TurnedOn = false;
 
