@@ -1,5 +1,9 @@
 using UnityEngine;
 
+public class SettingsManager : MonoBehaviour
+{
+}
+
 public abstract class SettingsManager<T> : SettingsManager where T : SettingsManager<T>
 {
     public static T Instance { get; private set; }
