@@ -67,9 +67,9 @@ public class CameraController : MonoBehaviour
     private void Start()
     {
         _shark = Object.FindObjectOfType<SharkController>();
-        Vector3 a = base.transform.eulerAngles;
-        _x = a.y;
-        _y = a.x;
+        Vector3 angles = transform.eulerAngles;
+        _x = angles.y;
+        _y = angles.x;
         _currentDistance = _baseDistance;
         _volumetricFog = GetComponent<VolumetricFog>();
         InitWaterLevel();
@@ -83,34 +83,33 @@ public class CameraController : MonoBehaviour
             return;
         }
         _x += InputBindingManager.Instance.CameraInputActionSet.Rotate.X * InputBindingManager.Instance.XSensitivity * Time.unscaledDeltaTime;
-        _y += ((!InputBindingManager.Instance.InvertY) ? (-1) : 1) * InputBindingManager.Instance.CameraInputActionSet.Rotate.Y * InputBindingManager.Instance.YSensitivity * Time.unscaledDeltaTime;
+        _y += (InputBindingManager.Instance.InvertY ? 1 : -1) * InputBindingManager.Instance.CameraInputActionSet.Rotate.Y * InputBindingManager.Instance.YSensitivity * Time.unscaledDeltaTime;
         _y = ClampAngle(_y, _yMinLimit, _yMaxLimit);
-        Quaternion a = Quaternion.Euler(_y, _x, 0f);
+        Quaternion rotation = Quaternion.Euler(_y, _x, 0f);
         float currentDistance = _currentDistance;
-        if (Physics.Linecast(TargetTransform.position, base.transform.position, out RaycastHit hitInfo, CameraCollisionLayer.value))
+        if (Physics.Linecast(TargetTransform.position, transform.position, out RaycastHit hitInfo, CameraCollisionLayer.value))
         {
             currentDistance = hitInfo.distance;
         }
-        else if (!Physics.Raycast(base.transform.position, -base.transform.forward, out hitInfo, _baseDistance - _currentDistance, CameraCollisionLayer.value))
+        else if (!Physics.Raycast(transform.position, -transform.forward, out hitInfo, _baseDistance - _currentDistance, CameraCollisionLayer.value))
         {
-            currentDistance = _baseDistance;
-            currentDistance = Mathf.Lerp(_currentDistance, currentDistance, _autoZoomSpeed * Time.unscaledDeltaTime);
+            currentDistance = Mathf.Lerp(_currentDistance, _baseDistance, _autoZoomSpeed * Time.unscaledDeltaTime);
         }
         _currentDistance = Mathf.Clamp(currentDistance, _minDistance, _maxDistance);
-        Vector3 position = TargetTransform.position;
-        position.y += (((_y < -18f && _shark.IsGrounded) ? _yPositionOffsetLookingTop : _yPositionOffsetNormal));
-        Vector3 vector = new Vector3(0f, 0f, 0f - _currentDistance);
-        Vector3 position2 = a * vector + position;
-        base.transform.rotation = a;
-        base.transform.position = position2;
+        Vector3 targetPosition = TargetTransform.position;
+        targetPosition.y += (_y < -18f && _shark.IsGrounded) ? _yPositionOffsetLookingTop : _yPositionOffsetNormal;
+        Vector3 negDistance = new Vector3(0f, 0f, -_currentDistance);
+        Vector3 cameraPosition = rotation * negDistance + targetPosition;
+        transform.rotation = rotation;
+        transform.position = cameraPosition;
         if (!_fogEnabled)
         {
-            if (base.transform.position.y < _waterLevel)
+            if (transform.position.y < _waterLevel)
             {
                 EnableFog(true);
             }
         }
-        else if (_fogEnabled && base.transform.position.y > _waterLevel)
+        else if (_fogEnabled && transform.position.y > _waterLevel)
         {
             EnableFog(false);
         }
@@ -118,8 +117,8 @@ public class CameraController : MonoBehaviour
 
     public void InitCameraForClothesShop(Transform shopCameraTransform)
     {
-        base.transform.position = shopCameraTransform.position;
-        base.transform.rotation = shopCameraTransform.rotation;
+        transform.position = shopCameraTransform.position;
+        transform.rotation = shopCameraTransform.rotation;
     }
 
     private void InitWaterLevel()
@@ -168,7 +167,7 @@ public class CameraController : MonoBehaviour
 
     private IEnumerator DisableFogCoroutine()
     {
-        while ((double)_volumetricFog.density >= 0.1)
+        while (_volumetricFog.density >= 0.1f)
         {
             _volumetricFog.density -= _fogRoutineStepValue;
             yield return new WaitForSecondsRealtime(_fogRoutineStepDelay);
@@ -214,7 +213,7 @@ public class CameraController : MonoBehaviour
 
     private void InitAudio()
     {
-        _audioSourceUnderwaterLoop = AudioSourceFactory.Instance.CreateFXAudioSource(base.gameObject);
+        _audioSourceUnderwaterLoop = AudioSourceFactory.Instance.CreateFXAudioSource(gameObject);
         _audioSourceUnderwaterLoop.clip = AudioManager.Instance.SHARK_UNDERWATER_LOOP;
         _audioSourceUnderwaterLoop.spatialBlend = 0f;
         _audioSourceUnderwaterLoop.volume = 0.05f;
