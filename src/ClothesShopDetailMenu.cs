@@ -60,7 +60,7 @@ public class ClothesShopDetailMenu : Menu<ClothesShopDetailMenu>
 
         RefreshHelpInfoLabel(null);
 
-        base.StartCoroutine(SelectFirstElement());
+        StartCoroutine(SelectFirstElement());
     }
 
     public void SelectElement(ClothDetailUIController elementToSelect)
@@ -121,7 +121,7 @@ public class ClothesShopDetailMenu : Menu<ClothesShopDetailMenu>
     {
         AudioShopMenuManager.Instance.PlayShopExitAudio();
 
-        base.StartCoroutine(CloseShopMenu());
+        StartCoroutine(CloseShopMenu());
     }
 
     IEnumerator SelectFirstElement()

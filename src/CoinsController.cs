@@ -89,8 +89,7 @@ public class CoinsController : MonoBehaviour
             }
             TopLeftGlobalValue.text = TotalCoins.ToString();
             yield return new WaitForSecondsRealtime(_totalRiseStepDelay);
-            int num = i + 1;
-            i = num;
+            i++;
         }
     }
 
@@ -124,7 +123,7 @@ public class CoinsController : MonoBehaviour
 
     private void InitAudio()
     {
-        _audioSourceMoneyEarn = AudioSourceFactory.Instance.CreateFXAudioSource(base.gameObject);
+        _audioSourceMoneyEarn = AudioSourceFactory.Instance.CreateFXAudioSource(gameObject);
         _audioSourceMoneyEarn.clip = AudioManager.Instance.MONEY_EARN;
         _audioSourceMoneyEarn.spatialBlend = 0f;
         _audioSourceMoneyEarn.volume = 0.05f;

@@ -79,7 +79,7 @@ public class ExplodableCar : MonoBehaviour
             {
                 _audioSourceExplosion.Play();
             }
-            if (_policeVehicle != null || base.gameObject.name.ToLower().Contains("police"))
+            if (_policeVehicle != null || gameObject.name.ToLower().Contains("police"))
             {
                 SteamAchievementsManager.Instance.DeclarePoliceCarBlowUp();
             }
@@ -110,18 +110,18 @@ public class ExplodableCar : MonoBehaviour
             {
                 renderer.material = BurntMaterial;
             }
-            Collider[] array = Physics.OverlapSphere(base.transform.position, _explosionRadius);
-            foreach (Collider collider in array)
+            Collider[] colliders = Physics.OverlapSphere(transform.position, _explosionRadius);
+            foreach (Collider collider in colliders)
             {
-                Rigidbody component = collider.gameObject.GetComponent<Rigidbody>();
-                if (component != null && !component.Equals(_rigidbody))
+                Rigidbody hitRigidbody = collider.gameObject.GetComponent<Rigidbody>();
+                if (hitRigidbody != null && !hitRigidbody.Equals(_rigidbody))
                 {
-                    component.AddExplosionForce(_explosionForce, base.transform.position, _explosionRadius);
+                    hitRigidbody.AddExplosionForce(_explosionForce, transform.position, _explosionRadius);
                 }
             }
-            float d = _rigidbody.mass * _selfExplosionForceCoeff;
-            _rigidbody.AddForce(Vector3.up * d);
-            _explosionPoolController.InstantiateElement(base.transform.position);
+            float selfExplosionForce = _rigidbody.mass * _selfExplosionForceCoeff;
+            _rigidbody.AddForce(Vector3.up * selfExplosionForce);
+            _explosionPoolController.InstantiateElement(transform.position);
             CoinsController.Instance.EarnCoins(MoneyEarned);
             _alreadyExploded = true;
         }
@@ -135,7 +135,7 @@ public class ExplodableCar : MonoBehaviour
 
     protected void InitAudio()
     {
-        _audioSourceExplosion = AudioSourceFactory.Instance.CreateFXAudioSource(base.gameObject);
+        _audioSourceExplosion = AudioSourceFactory.Instance.CreateFXAudioSource(gameObject);
         _audioSourceExplosion.clip = AudioManager.Instance.EXPLOSION_CAR;
     }
 }

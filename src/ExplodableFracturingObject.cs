@@ -54,7 +54,7 @@ public class ExplodableFracturingObject : MonoBehaviour
 
     private void InitAudio()
     {
-        _audioSourceExplosion = AudioSourceFactory.Instance.CreateFXAudioSource(base.gameObject);
+        _audioSourceExplosion = AudioSourceFactory.Instance.CreateFXAudioSource(gameObject);
         _audioSourceExplosion.clip = AudioManager.Instance.EXPLOSION_BUILDING;
     }
 }

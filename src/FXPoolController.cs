@@ -14,7 +14,7 @@ public class FXPoolController : MonoBehaviour
         GenerateElements();
     }
 
-    public void InstantiateElement(Vector3 worldPosition, Vector3? worldDirection = default(Vector3?))
+    public void InstantiateElement(Vector3 worldPosition, Vector3? worldDirection = null)
     {
         if (_elements.Count > 0)
         {
@@ -35,7 +35,7 @@ public class FXPoolController : MonoBehaviour
     protected virtual void ActivateElement(FXElementController element, Vector3 worldPosition, Vector3? worldDirection)
     {
         element.transform.position = worldPosition;
-        if (worldDirection.HasValue && worldDirection.HasValue)
+        if (worldDirection.HasValue)
         {
             element.transform.rotation = Quaternion.LookRotation(worldDirection.Value);
         }
@@ -48,9 +48,9 @@ public class FXPoolController : MonoBehaviour
         _elements = new Queue<FXElementController>();
         for (int i = 0; i < NbElements; i++)
         {
-            FXElementController component = Object.Instantiate(ElementPrefab, base.transform).GetComponent<FXElementController>();
-            component.gameObject.SetActive(false);
-            _elements.Enqueue(component);
+            FXElementController element = Object.Instantiate(ElementPrefab, transform).GetComponent<FXElementController>();
+            element.gameObject.SetActive(false);
+            _elements.Enqueue(element);
         }
     }
 }

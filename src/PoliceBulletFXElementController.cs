@@ -36,16 +36,16 @@ public class PoliceBulletFXElementController : FXParticleElementController
 
     protected void Move()
     {
-        base.transform.position += base.transform.forward * _bulletSpeed * Time.deltaTime;
+        transform.position += transform.forward * _bulletSpeed * Time.deltaTime;
     }
 
     protected void DetectCollision()
     {
-        if (Physics.Raycast(base.transform.position, base.transform.forward, out RaycastHit hitInfo, _raycastLength))
+        if (Physics.Raycast(transform.position, transform.forward, out RaycastHit hitInfo, _raycastLength))
         {
-            if (Physics.Raycast(base.transform.position, base.transform.forward, out hitInfo, _raycastLength, EnnemyLayerMask.value))
+            if (Physics.Raycast(transform.position, transform.forward, out hitInfo, _raycastLength, EnnemyLayerMask.value))
             {
-                SharkController.Instance.TakeDamageFromRangeWeapon(_damagePoints, hitInfo.point, base.transform.forward);
+                SharkController.Instance.TakeDamageFromRangeWeapon(_damagePoints, hitInfo.point, transform.forward);
             }
             RecycleElement();
         }
