@@ -22,24 +22,24 @@ public class AudioOptionsMenu : Menu<AudioOptionsMenu>
     public void OnMasterVolumeChanged()
     {
         this.MasterVolumeValueText.text = AudioSettingsManager.DBToPercentageValue(MasterVolumeSlider.value).ToString();
-        SettingsManager<AudioSettingsManager>.Instance.MasterVolume = MasterVolumeSlider.value;
+        AudioSettingsManager.Instance.MasterVolume = MasterVolumeSlider.value;
     }
 
     public void OnMusicVolumeChanged()
     {
         this.MusicVolumeValueText.text = AudioSettingsManager.DBToPercentageValue(MusicVolumeSlider.value).ToString();
-        SettingsManager<AudioSettingsManager>.Instance.MusicVolume = MusicVolumeSlider.value;
+        AudioSettingsManager.Instance.MusicVolume = MusicVolumeSlider.value;
     }
 
     public void OnFXVolumeChanged()
     {
         this.FXVolumeValueText.text = AudioSettingsManager.DBToPercentageValue(FXVolumeSlider.value).ToString();
-        SettingsManager<AudioSettingsManager>.Instance.FXVolume = FXVolumeSlider.value;
+        AudioSettingsManager.Instance.FXVolume = FXVolumeSlider.value;
     }
 
     public override void OnBackPressed()
     {
-        SettingsManager<AudioSettingsManager>.Instance.SaveSettings();
+        AudioSettingsManager.Instance.SaveSettings();
         base.OnBackPressed();
     }
 
@@ -48,16 +48,16 @@ public class AudioOptionsMenu : Menu<AudioOptionsMenu>
         MasterVolumeSlider.minValue = _sliderMinValue;
         MasterVolumeSlider.maxValue = _sliderMaxValue;
         MasterVolumeSlider.wholeNumbers = true;
-        MasterVolumeSlider.value = SettingsManager<AudioSettingsManager>.Instance.MasterVolume;
+        MasterVolumeSlider.value = AudioSettingsManager.Instance.MasterVolume;
 
         MusicVolumeSlider.minValue = _sliderMinValue;
         MusicVolumeSlider.maxValue = _sliderMaxValue;
         MusicVolumeSlider.wholeNumbers = true;
-        MusicVolumeSlider.value = SettingsManager<AudioSettingsManager>.Instance.MusicVolume;
+        MusicVolumeSlider.value = AudioSettingsManager.Instance.MusicVolume;
 
         FXVolumeSlider.minValue = _sliderMinValue;
         FXVolumeSlider.maxValue = _sliderMaxValue;
         FXVolumeSlider.wholeNumbers = true;
-        FXVolumeSlider.value = SettingsManager<AudioSettingsManager>.Instance.FXVolume;
+        FXVolumeSlider.value = AudioSettingsManager.Instance.FXVolume;
     }
 }

@@ -29,7 +29,7 @@ public class GameController : MonoBehaviour
             {
                 PlayTogglePauseAudio();
                 
-                Menu<PauseMenu>.Open();
+                PauseMenu.Open();
 
                 if (MusicManager.Instance != null)
                 {
@@ -54,7 +54,7 @@ public class GameController : MonoBehaviour
                 {
                     PlayTogglePauseAudio();
                     
-                    Menu<PauseMenu>.Close();
+                    PauseMenu.Close();
                     
                     if (MusicManager.Instance != null)
                     {

@@ -4,17 +4,17 @@ public class MainMenu : Menu<MainMenu>
 {
     public void OnPlayPressed()
     {
-        Menu<LoadingMenu>.Open();
+        LoadingMenu.Open();
     }
 
     public void OnOptionsPressed()
     {
-        Menu<OptionsMenu>.Open();
+        OptionsMenu.Open();
     }
 
     public void OnCreditsPressed()
     {
-        Menu<CreditsMenu>.Open();
+        CreditsMenu.Open();
     }
 
     public void OnExitPressed()

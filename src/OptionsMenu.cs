@@ -6,22 +6,22 @@ public class OptionsMenu : Menu<OptionsMenu>
 {
     public override void OnBackPressed()
     {
-        Menu<OptionsMenu>.Instance.StartCoroutine(Menu<OptionsMenu>.Instance.CloseOnNextFrame());
+        OptionsMenu.Instance.StartCoroutine(OptionsMenu.Instance.CloseOnNextFrame());
     }
 
     public void OnVideoPressed()
     {
-        Menu<VideoOptionsMenu>.Open();
+        VideoOptionsMenu.Open();
     }
 
     public void OnAudioPressed()
     {
-        Menu<AudioOptionsMenu>.Open();
+        AudioOptionsMenu.Open();
     }
 
     public void OnControlsPressed()
     {
-        Menu<ControlOptionsMenu>.Open();
+        ControlOptionsMenu.Open();
     }
 
     private IEnumerator CloseOnNextFrame()

@@ -23,7 +23,7 @@ public class PauseMenu : Menu<PauseMenu>
 
     public void OnOptionsPressed()
     {
-        Menu<OptionsMenu>.Open();
+        OptionsMenu.Open();
     }
 
     public void OnExitPressed()

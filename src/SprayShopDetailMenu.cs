@@ -158,7 +158,7 @@ public class SprayShopDetailMenu : Menu<SprayShopDetailMenu>
 
         SprayManager.Instance.ResetSprayFromSerializedData();
         GameController.Instance.TogglePause(false);
-        Menu<SprayShopDetailMenu>.Close();
+        SprayShopDetailMenu.Close();
         FadeToBlackController.Instance.GoTransparent();
     }
 

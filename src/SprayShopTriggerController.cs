@@ -31,8 +31,8 @@ public class SprayShopTriggerController : MonoBehaviour
         {
             yield return new WaitForSecondsRealtime(0.1f);
         }
-        Menu<SprayShopDetailMenu>.Open();
-        Menu<SprayShopDetailMenu>.Instance.InitDetails(this, ShopID, ShopName);
+        SprayShopDetailMenu.Open();
+        SprayShopDetailMenu.Instance.InitDetails(this, ShopID, ShopName);
         FadeToBlackController.Instance.GoTransparent();
     }
 }

@@ -21,7 +21,7 @@ public class VideoOptionsMenu : Menu<VideoOptionsMenu>
 
     void Start()
     {
-        _settings = SettingsManager<VideoSettingsManager>.Instance;
+        _settings = VideoSettingsManager.Instance;
 
         InitResolution();
         InitFullScreen();

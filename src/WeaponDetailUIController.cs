@@ -68,7 +68,7 @@ public class WeaponDetailUIController : MonoBehaviour, ISelectHandler, IPointerE
 
    private void HighlightElement()
    {
-      Menu<WeaponShopDetailMenu>.Instance.SelectElement(this);
+      WeaponShopDetailMenu.Instance.SelectElement(this);
    }
 
    private void PressButton()
@@ -76,10 +76,10 @@ public class WeaponDetailUIController : MonoBehaviour, ISelectHandler, IPointerE
       switch (_associatedWeapon.State)
       {
          case WeaponState.None:
-            Menu<WeaponShopDetailMenu>.Instance.BuyElement(this);
+            WeaponShopDetailMenu.Instance.BuyElement(this);
             break;
          case WeaponState.Owned:
-            Menu<WeaponShopDetailMenu>.Instance.EquipElement(this);
+            WeaponShopDetailMenu.Instance.EquipElement(this);
             break;
          case WeaponState.Equipped:
             break;

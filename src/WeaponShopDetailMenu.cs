@@ -166,7 +166,7 @@ public class WeaponShopDetailMenu : Menu<WeaponShopDetailMenu>
         SetWeaponPreviewActive(null);
         InventoryManager.Instance.ResetWeaponsFromSerializedData();
         GameController.Instance.TogglePause(false);
-        Menu<WeaponShopDetailMenu>.Close();
+        WeaponShopDetailMenu.Close();
         FadeToBlackController.Instance.GoTransparent();
     }
 

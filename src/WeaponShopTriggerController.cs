@@ -31,8 +31,8 @@ public class WeaponShopTriggerController : MonoBehaviour
          yield return new WaitForSecondsRealtime(0.1f);
       }
          
-      Menu<WeaponShopDetailMenu>.Open();
-      Menu<WeaponShopDetailMenu>.Instance.InitDetails(this, ShopID, ShopName);
+      WeaponShopDetailMenu.Open();
+      WeaponShopDetailMenu.Instance.InitDetails(this, ShopID, ShopName);
       FadeToBlackController.Instance.GoTransparent();
    }
 }
