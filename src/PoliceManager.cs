@@ -130,7 +130,7 @@ public class PoliceManager : MonoBehaviour
 
     private Transform FindCarPopPositionFromMurder(Vector3 murderWorldPosition)
     {
-        return VehiclePopPositions.OrderBy((Transform p) => Vector3.Distance(p.position, murderWorldPosition)).First();
+        return VehiclePopPositions.OrderBy(p => Vector3.Distance(p.position, murderWorldPosition)).First();
     }
 
     private void InitWantedLevel()
@@ -253,9 +253,9 @@ public class PoliceManager : MonoBehaviour
 
     private void DestroyAllCops()
     {
-        AIPoliceCharacterController[] copController = GameObject.FindObjectsOfType<AIPoliceCharacterController>();
+        AIPoliceCharacterController[] cops = GameObject.FindObjectsOfType<AIPoliceCharacterController>();
 
-        foreach (AIPoliceCharacterController cop in copController)
+        foreach (AIPoliceCharacterController cop in cops)
         {
             if (cop.IsBeingBitten)
             {

@@ -165,12 +165,12 @@ public class PoliceVehicleController : MonoBehaviour
       Vector3 idealDestination = Vector3.zero;
       bool hasFoundPath = false;
 
-      if (NavMesh.SamplePosition(transform.position, out var navmeshhit, _navMeshCalculationDistanceErrorMargin, NavMesh.AllAreas))
+      if (NavMesh.SamplePosition(transform.position, out var sourceHit, _navMeshCalculationDistanceErrorMargin, NavMesh.AllAreas))
       {
-         idealSource = navmeshhit.position;
-         if (NavMesh.SamplePosition(idealTarget, out NavMeshHit navmeshhit2, _navMeshCalculationDistanceErrorMargin, NavMesh.AllAreas))
+         idealSource = sourceHit.position;
+         if (NavMesh.SamplePosition(idealTarget, out NavMeshHit destinationHit, _navMeshCalculationDistanceErrorMargin, NavMesh.AllAreas))
          {
-            idealDestination = navmeshhit2.position;
+            idealDestination = destinationHit.position;
 
             _navMeshPath = new NavMeshPath();
             NavMeshQueryFilter navMeshFilter = new NavMeshQueryFilter();
@@ -216,9 +216,9 @@ public class PoliceVehicleController : MonoBehaviour
       foreach (Transform pop in CopPopPositions)
       {
          copPrefab = PoliceManager.Instance.GetRandomCopPrefab();
-         if (NavMesh.SamplePosition(pop.position, out var navmeshhit, _navMeshCalculationDistanceErrorMargin, NavMesh.AllAreas))
+         if (NavMesh.SamplePosition(pop.position, out var popHit, _navMeshCalculationDistanceErrorMargin, NavMesh.AllAreas))
          {
-            Instantiate(copPrefab, navmeshhit.position, new Quaternion());
+            Instantiate(copPrefab, popHit.position, new Quaternion());
          }
       }
 

@@ -59,7 +59,7 @@ public class SprayManager : MonoBehaviour
         {
             foreach (SprayColorData sprayData in SerializedSprayColorsData.SprayColors)
             {
-                SprayColorController sprayColorController = AllSprayColors.FirstOrDefault((SprayColorController c) => (c.Name == sprayData.Name && c.ShopID == sprayData.ShopID));
+                SprayColorController sprayColorController = AllSprayColors.FirstOrDefault(c => c.Name == sprayData.Name && c.ShopID == sprayData.ShopID);
                 if (sprayColorController != null)
                 {
                     sprayColorController.State = sprayData.State;
@@ -101,14 +101,12 @@ public class SprayManager : MonoBehaviour
     private void InitSprayColorList()
     {
         AllSprayColors = new List<SprayColorController>();
-        IEnumerable<SprayColorController> source = from c in Resources.FindObjectsOfTypeAll<SprayColorController>()
-                                                   orderby c.Price
-                                                   select c;
-        foreach (SprayColorController item in source)
+        IEnumerable<SprayColorController> orderedSprayColors = Resources.FindObjectsOfTypeAll<SprayColorController>().OrderBy(c => c.Price);
+        foreach (SprayColorController sprayColorController in orderedSprayColors)
         {
-            if (item.gameObject.hideFlags == HideFlags.None)
+            if (sprayColorController.gameObject.hideFlags == HideFlags.None)
             {
-                AllSprayColors.Add(item);
+                AllSprayColors.Add(sprayColorController);
             }
         }
     }
