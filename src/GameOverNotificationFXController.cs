@@ -5,7 +5,7 @@ using UnityEngine;
 public class GameOverNotificationFXController : MonoBehaviour
 {
     private GameObject _currentNotificationLabel;
-    private Vector3 _startVector = new Vector3(0.0f, 0.0f, 1.0f);
+    private Vector3 _startScale = new Vector3(0.0f, 0.0f, 1.0f);
     private Vector3 _startPosition;
     private float _sizeStep = 0.2f;
     private float _sizeDelay = 0.02f;
@@ -37,7 +37,7 @@ public class GameOverNotificationFXController : MonoBehaviour
             StopAllCoroutines();
         }
         _currentNotificationLabel = notificationLabel;
-        _currentNotificationLabel.transform.localScale = _startVector;
+        _currentNotificationLabel.transform.localScale = _startScale;
         _currentNotificationLabel.SetActive(true);
         _startPosition = _currentNotificationLabel.transform.position;
         StartCoroutine(PopUpCoroutine());

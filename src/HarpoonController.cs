@@ -171,12 +171,12 @@ public class HarpoonController : UsableItemController
             {
                 HarpoonArrow.SetActive(false);
 
-                var closestPoint = hitPoints.OrderBy(h => Vector3.Distance(_sharkTransform.position, h)).ToList();
+                var sortedHitPoints = hitPoints.OrderBy(h => Vector3.Distance(_sharkTransform.position, h)).ToList();
 
                 _rigidbody.mass = _attachedRigidbodyMass;
 
                 _currentWeb = Instantiate(WebPrefab);
-                _currentWeb.GetComponent<WebController>().Init(closestPoint.ElementAt(0), CableStartPosition, _rigidbody);
+                _currentWeb.GetComponent<WebController>().Init(sortedHitPoints.ElementAt(0), CableStartPosition, _rigidbody);
 
                 if (!_audioSourceLaunchSuccess.isPlaying)
                 {

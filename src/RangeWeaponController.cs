@@ -10,7 +10,6 @@ public class RangeWeaponController : WeaponController {
 
     protected virtual void Update()
     {
-        Ray centerOfScreenRay = Camera.main.ScreenPointToRay(Vector3.zero);
         Vector3 cameraPosition = Camera.main.transform.position;
         Vector3 cameraForwardDirection = Camera.main.transform.forward;
         Vector3 farDistanceCenter = cameraPosition + cameraForwardDirection * _aimRayMaxDistance;

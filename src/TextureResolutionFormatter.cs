@@ -13,12 +13,12 @@ public static class TextureResolutionFormatter
 
     static TextureResolutionFormatter()
     {
-        var shadowTextureLimit = new List<TextureResolution>();
-        shadowTextureLimit.Add(new TextureResolution { IntValue = 0, StringValue = "Full Res" });
-        shadowTextureLimit.Add(new TextureResolution { IntValue = 1, StringValue = "Half Res" });
-        shadowTextureLimit.Add(new TextureResolution { IntValue = 2, StringValue = "Quarter Res" });
-        shadowTextureLimit.Add(new TextureResolution { IntValue = 3, StringValue = "Eighth Res" });
-        _textureResolutions = shadowTextureLimit;
+        var textureResolutions = new List<TextureResolution>();
+        textureResolutions.Add(new TextureResolution { IntValue = 0, StringValue = "Full Res" });
+        textureResolutions.Add(new TextureResolution { IntValue = 1, StringValue = "Half Res" });
+        textureResolutions.Add(new TextureResolution { IntValue = 2, StringValue = "Quarter Res" });
+        textureResolutions.Add(new TextureResolution { IntValue = 3, StringValue = "Eighth Res" });
+        _textureResolutions = textureResolutions;
     }
 
     public static string GetDisplayValue(int rawValue)

@@ -201,20 +201,20 @@ public class TutorialManager : MonoBehaviour
 
     // Private
 
-    private void DoLaunchTuto(GameObject gameObject) {
+    private void DoLaunchTuto(GameObject tutoObject) {
         if (_currentTuto != null) {
             _currentTuto.SetActive(false);
         }
-        gameObject.SetActive(true);
-        _currentTuto = gameObject; 
+        tutoObject.SetActive(true);
+        _currentTuto = tutoObject; 
         
         StartCoroutine(SlideTutoShow(AllTutosParent));
     }
 
-    private IEnumerator LaunchTuto(GameObject gameObject, float delay)
+    private IEnumerator LaunchTuto(GameObject tutoObject, float delay)
     {
         yield return new WaitForSeconds(delay);
-        DoLaunchTuto(gameObject);
+        DoLaunchTuto(tutoObject);
     }
 
     private IEnumerator SlideTutoShow(RectTransform tuto)

@@ -92,11 +92,11 @@ public class UsableItemController : MonoBehaviour
     {
         if (!_equipped)
         {
-            SharkController randomShark = other.GetComponentInParent<SharkController>();
+            SharkController shark = other.GetComponentInParent<SharkController>();
 
-            if (randomShark != null && !randomShark.HasEquipment)
+            if (shark != null && !shark.HasEquipment)
             {
-                EquipItem(randomShark);
+                EquipItem(shark);
             }
         }
     }

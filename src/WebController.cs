@@ -18,10 +18,10 @@ public class WebController : MonoBehaviour
         Destroy(_currentAttachPoint);
     }
 
-    public void Init(Vector3 attachTransform, Transform startPoint, Rigidbody harpoonRigidbody)
+    public void Init(Vector3 attachPosition, Transform startPoint, Rigidbody harpoonRigidbody)
     {
         _currentAttachPoint = Instantiate(RopeAttachPointPrefab);
-        _currentAttachPoint.transform.position = attachTransform;
+        _currentAttachPoint.transform.position = attachPosition;
         _rope.target = _currentAttachPoint.transform;
         InitHarpoonJoint(startPoint, harpoonRigidbody);
         _rope.InitRope();
