@@ -21,7 +21,7 @@ public class BigSwordController : MeleeWeaponController
 
    private Rigidbody _rigidbody;
 
-   private Coroutine _resetRigidbodyCoroutine;
+   private Coroutine _stopSpinCoroutine;
    private Transform _startParentTransform;
 
    private void Awake()
@@ -88,12 +88,12 @@ public class BigSwordController : MeleeWeaponController
          base.TriggerAttack();
 
          _shouldSpin = true;
-         if (_resetRigidbodyCoroutine != null)
+         if (_stopSpinCoroutine != null)
          {
-            StopCoroutine(_resetRigidbodyCoroutine);
+            StopCoroutine(_stopSpinCoroutine);
          }
 
-         _resetRigidbodyCoroutine = StartCoroutine(ResetRigidbodyVelocityCoroutine());
+         _stopSpinCoroutine = StartCoroutine(StopSpinCoroutine());
       }
    }
 
@@ -107,7 +107,7 @@ public class BigSwordController : MeleeWeaponController
    {
       _lastTriggerAttackTime = 0f;
       _attackButtonPressed = false;
-      DoResetRigidbodyVelocity();
+      StopSpin();
 
       if (_startParentTransform != null)
       {
@@ -117,21 +117,21 @@ public class BigSwordController : MeleeWeaponController
       base.DisableWeapon();
    }
 
-   private IEnumerator ResetRigidbodyVelocityCoroutine()
+   private IEnumerator StopSpinCoroutine()
    {
       yield return new WaitForSeconds(_attackDuration);
 
       if (_attackButtonPressed)
       {
-         _resetRigidbodyCoroutine = StartCoroutine(ResetRigidbodyVelocityCoroutine());
+         _stopSpinCoroutine = StartCoroutine(StopSpinCoroutine());
       }
       else
       {
-         DoResetRigidbodyVelocity();
+         StopSpin();
       }
    }
 
-   private void DoResetRigidbodyVelocity()
+   private void StopSpin()
    {
       _shouldSpin = false;
    }

@@ -18,7 +18,7 @@ public class FlailController : MeleeWeaponController
     float _attackCooldown = 2.0f;
     float _lastTriggerAttackTime;
 
-    Coroutine _resetRigidbodyCoroutine;
+    Coroutine _stopSpinCoroutine;
 
     void Start()
     {
@@ -54,12 +54,12 @@ public class FlailController : MeleeWeaponController
 
             _shouldSpin = true;
 
-            if (_resetRigidbodyCoroutine != null)
+            if (_stopSpinCoroutine != null)
             {
-                StopCoroutine(_resetRigidbodyCoroutine);
+                StopCoroutine(_stopSpinCoroutine);
             }
 
-            _resetRigidbodyCoroutine = StartCoroutine(ResetRigidbodyVelocityCoroutine());
+            _stopSpinCoroutine = StartCoroutine(StopSpinCoroutine());
 
         }
     }
@@ -74,7 +74,7 @@ public class FlailController : MeleeWeaponController
     {
         _lastTriggerAttackTime = 0.0f;
         _attackButtonPressed = false;
-        DoResetRigidbodyVelocity();
+        StopSpin();
 
         if (_startParentTransform != null)
         {
@@ -84,21 +84,21 @@ public class FlailController : MeleeWeaponController
         base.DisableWeapon();
     }
 
-    IEnumerator ResetRigidbodyVelocityCoroutine()
+    IEnumerator StopSpinCoroutine()
     {
         yield return new WaitForSeconds(_attackDuration);
 
         if (_attackButtonPressed)
         {
-            _resetRigidbodyCoroutine = StartCoroutine(ResetRigidbodyVelocityCoroutine());
+            _stopSpinCoroutine = StartCoroutine(StopSpinCoroutine());
         }
         else
         {
-            DoResetRigidbodyVelocity();
+            StopSpin();
         }
     }
 
-    void DoResetRigidbodyVelocity()
+    void StopSpin()
     {
         _shouldSpin = false;
     }
