@@ -140,8 +140,8 @@ public class BigSwordController : MeleeWeaponController
    {
       if (_shouldSpin)
       {
-         Vector3 projectedOnPLaneForward = Vector3.ProjectOnPlane(-_rigidbody.transform.forward, Vector3.up).normalized;
-         Vector3 rotateNinetyDirection = Vector3.Cross(projectedOnPLaneForward, Vector3.up).normalized;
+         Vector3 projectedOnPlaneForward = Vector3.ProjectOnPlane(-_rigidbody.transform.forward, Vector3.up).normalized;
+         Vector3 rotateNinetyDirection = Vector3.Cross(projectedOnPlaneForward, Vector3.up).normalized;
 
          Vector3 spinForce = rotateNinetyDirection * _attackSpinForce;
          _rigidbody.AddForce(spinForce);

@@ -193,8 +193,8 @@ public class SharkController : MonoBehaviour, IWaterCompatible {
         }
     }
 
-    public void TakeDamageFromRangeWeapon(float damagePoints, Vector3 worldImpactPoint, Vector3 wolrdDirection) {
-        _bloodSplatterPoolController.InstantiateElement(worldImpactPoint, wolrdDirection);
+    public void TakeDamageFromRangeWeapon(float damagePoints, Vector3 worldImpactPoint, Vector3 worldDirection) {
+        _bloodSplatterPoolController.InstantiateElement(worldImpactPoint, worldDirection);
 
         _healthPoints -= damagePoints;
         LifeBarManager.Instance.UpdateLifeBar(_healthPoints);
