@@ -21,19 +21,19 @@ public class AudioOptionsMenu : Menu<AudioOptionsMenu>
 
     public void OnMasterVolumeChanged()
     {
-        this.MasterVolumeValueText.text = AudioSettingsManager.DBToPercentageValue(MasterVolumeSlider.value).ToString();
+        MasterVolumeValueText.text = AudioSettingsManager.DBToPercentageValue(MasterVolumeSlider.value).ToString();
         AudioSettingsManager.Instance.MasterVolume = MasterVolumeSlider.value;
     }
 
     public void OnMusicVolumeChanged()
     {
-        this.MusicVolumeValueText.text = AudioSettingsManager.DBToPercentageValue(MusicVolumeSlider.value).ToString();
+        MusicVolumeValueText.text = AudioSettingsManager.DBToPercentageValue(MusicVolumeSlider.value).ToString();
         AudioSettingsManager.Instance.MusicVolume = MusicVolumeSlider.value;
     }
 
     public void OnFXVolumeChanged()
     {
-        this.FXVolumeValueText.text = AudioSettingsManager.DBToPercentageValue(FXVolumeSlider.value).ToString();
+        FXVolumeValueText.text = AudioSettingsManager.DBToPercentageValue(FXVolumeSlider.value).ToString();
         AudioSettingsManager.Instance.FXVolume = FXVolumeSlider.value;
     }
 

@@ -66,7 +66,7 @@ public class CameraController : MonoBehaviour
 
     private void Start()
     {
-        _shark = Object.FindObjectOfType<SharkController>();
+        _shark = FindObjectOfType<SharkController>();
         Vector3 angles = transform.eulerAngles;
         _x = angles.y;
         _y = angles.x;
@@ -123,7 +123,7 @@ public class CameraController : MonoBehaviour
 
     private void InitWaterLevel()
     {
-        _waterLevel = Object.FindObjectOfType<LowPolyWater>().transform.position.y + _waterLevelOffset;
+        _waterLevel = FindObjectOfType<LowPolyWater>().transform.position.y + _waterLevelOffset;
     }
 
     private void EnableFog(bool enable)

@@ -99,7 +99,7 @@ public class CoinsController : MonoBehaviour
         {
             int earning = _earningsNotifQueue.Dequeue();
             string sign = (earning > 0) ? "+" : string.Empty;
-            CoinsBottomNotificationController newBottomNotif = Object.Instantiate(BottomNotifPrefab, BottomNotifParent).GetComponent<CoinsBottomNotificationController>();
+            CoinsBottomNotificationController newBottomNotif = Instantiate(BottomNotifPrefab, BottomNotifParent).GetComponent<CoinsBottomNotificationController>();
             newBottomNotif.TextValue.text = sign + earning;
             newBottomNotif.gameObject.SetActive(true);
             AddCoinsToTotal(earning);
@@ -108,7 +108,7 @@ public class CoinsController : MonoBehaviour
                 _audioSourceMoneyEarn.Play();
             }
             yield return new WaitForSecondsRealtime(_notificationDuration);
-            Object.Destroy(newBottomNotif.gameObject);
+            Destroy(newBottomNotif.gameObject);
         }
     }
 

@@ -266,7 +266,7 @@ public class ControlOptionsMenu : Menu<ControlOptionsMenu>
 
     private void InitAudio()
     {
-        _audioSourceReset = AudioSourceFactory.Instance.CreateFXAudioSource(this.gameObject);
+        _audioSourceReset = AudioSourceFactory.Instance.CreateFXAudioSource(gameObject);
         _audioSourceReset.clip = AudioManager.Instance.UI_CANCEL;
         _audioSourceReset.spatialBlend = 0;
         _audioSourceReset.volume = 0.05f;

@@ -46,7 +46,7 @@ public class ExplodableCar : MonoBehaviour
     private void Start()
     {
         _rigidbody = GetComponent<Rigidbody>();
-        _explosionPoolController = Object.FindObjectOfType<ExplosionPoolController>();
+        _explosionPoolController = FindObjectOfType<ExplosionPoolController>();
         StartCoroutine(CanExplodeCoroutine());
         _policeVehicle = GetComponent<PoliceVehicleController>();
         _carWaypointFollow = GetComponent<CarWaypointFollowController>();
@@ -86,25 +86,25 @@ public class ExplodableCar : MonoBehaviour
             if (_policeVehicle != null)
             {
                 _policeVehicle.Explode();
-                Object.Destroy(_policeVehicle);
+                Destroy(_policeVehicle);
             }
             if (_carWaypointFollow != null)
             {
                 _carWaypointFollow.Explode();
-                Object.Destroy(_carWaypointFollow);
+                Destroy(_carWaypointFollow);
             }
             if (_carAIControl != null)
             {
-                Object.Destroy(_carAIControl);
+                Destroy(_carAIControl);
             }
             if (_carAudio != null)
             {
                 _carAudio.PreventPlayingSound();
-                Object.Destroy(_carAudio);
+                Destroy(_carAudio);
             }
             if (_carController != null)
             {
-                Object.Destroy(_carController);
+                Destroy(_carController);
             }
             foreach (MeshRenderer renderer in Renderers)
             {

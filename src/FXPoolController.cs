@@ -48,7 +48,7 @@ public class FXPoolController : MonoBehaviour
         _elements = new Queue<FXElementController>();
         for (int i = 0; i < NbElements; i++)
         {
-            FXElementController element = Object.Instantiate(ElementPrefab, transform).GetComponent<FXElementController>();
+            FXElementController element = Instantiate(ElementPrefab, transform).GetComponent<FXElementController>();
             element.gameObject.SetActive(false);
             _elements.Enqueue(element);
         }

@@ -111,7 +111,7 @@ public class ParachuteController : UsableItemController
         _deployedParachuteFixedJoint.connectedBody = null;
         ParachuteElementsToDeploy.SetActive(false);
 
-        ParachuteElementsToDeploy.transform.SetParent(this.transform);
+        ParachuteElementsToDeploy.transform.SetParent(transform);
         ParachuteElementsToDeploy.transform.localPosition = Vector3.zero;
         ParachuteElementsToDeploy.transform.localRotation = Quaternion.Euler(Vector3.zero);
 

@@ -68,7 +68,7 @@ public class RopeController : MonoBehaviour
 
     private void BuildRope()
     {
-        line = this.gameObject.GetComponent<LineRenderer>();
+        line = GetComponent<LineRenderer>();
         segments = 2;
         line.SetVertexCount(segments);
 

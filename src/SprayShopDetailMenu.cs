@@ -140,7 +140,7 @@ public class SprayShopDetailMenu : Menu<SprayShopDetailMenu>
             }
         }
 
-        this.HelpInfoLabel.text = helpInfo;
+        HelpInfoLabel.text = helpInfo;
         EquipHelpInfo.SetActive(showEquipPadInfo);
         BuyHelpInfo.SetActive(showBuyPadInfo);
     }

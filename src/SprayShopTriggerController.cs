@@ -13,7 +13,7 @@ public class SprayShopTriggerController : MonoBehaviour
 
     private void Start()
     {
-        _shark = Object.FindObjectOfType<SharkController>();
+        _shark = FindObjectOfType<SharkController>();
     }
 
     private void OnTriggerEnter(Collider other)

@@ -7,7 +7,7 @@ public class VersionLabelController : MonoBehaviour
 
     void Start()
     {
-        _label = this.GetComponent<Text>();
+        _label = GetComponent<Text>();
         _label.text = "V " + VersionManager.Version;
     }
 }
