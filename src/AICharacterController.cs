@@ -181,7 +181,7 @@ public class AICharacterController : MonoBehaviour,IWaterCompatible,IBiteCompati
 			rb.drag = _waterDrag;
 		}
 		
-		WaterSplashPoolController.Instance.InstantiateElement(HipsTransform.transform.position);
+		WaterSplashPoolController.Instance.InstantiateElement(HipsTransform.position);
 	}
 
 	public void ExitWater()
@@ -193,7 +193,7 @@ public class AICharacterController : MonoBehaviour,IWaterCompatible,IBiteCompati
 			rb.drag = 0;
 		}
 		
-		WaterSplashPoolController.Instance.InstantiateElement(HipsTransform.transform.position);
+		WaterSplashPoolController.Instance.InstantiateElement(HipsTransform.position);
 	}
 
 	public void TakeDamageFromRangeWeapon(Vector3 damageForce,Vector3 worldImpactPoint,WeaponController weapon)

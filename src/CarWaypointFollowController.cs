@@ -69,8 +69,8 @@ public class CarWaypointFollowController : MonoBehaviour
 
     private void InitDisappearController()
     {
-        VehicleDisappearController control = new GameObject().AddComponent<VehicleDisappearController>();
-        control.gameObject.name = "VehicleDisappearController_" + gameObject.name;
-        control.Init(transform, this);
+        VehicleDisappearController disappearController = new GameObject().AddComponent<VehicleDisappearController>();
+        disappearController.gameObject.name = "VehicleDisappearController_" + gameObject.name;
+        disappearController.Init(transform, this);
     }
 }

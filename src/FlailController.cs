@@ -107,10 +107,7 @@ public class FlailController : MeleeWeaponController
     {
         if(_shouldSpin)
         {
-            var aimDir = Camera.main.transform.forward;
-            aimDir.y = 0.0f;
-
-            Vector3 bodyToBallVector = Vector3.ProjectOnPlane(BallRigidbody.transform.position - _sharkTransform.transform.position, Vector3.up).normalized;
+            Vector3 bodyToBallVector = Vector3.ProjectOnPlane(BallRigidbody.transform.position - _sharkTransform.position, Vector3.up).normalized;
             Vector3 bodyToBallLeftVector = Vector3.Cross(bodyToBallVector, Vector3.up).normalized;
             Vector3 spinForce = bodyToBallLeftVector * _attackForce;
             BallRigidbody.AddForce(spinForce);

@@ -102,7 +102,7 @@ public class GameController : MonoBehaviour
 
     public void DeActivateClothesShopTriggerZone(GameObject triggerZone)
     {
-        triggerZone.gameObject.SetActive(false);
+        triggerZone.SetActive(false);
     }
 
     public void ReActivateShopTriggerZone(GameObject triggerZone)
@@ -196,11 +196,11 @@ public class GameController : MonoBehaviour
         }
     }
 
-    private IEnumerator DoReActivateShopTriggerZone(GameObject obj)
+    private IEnumerator DoReActivateShopTriggerZone(GameObject triggerZone)
     {
         yield return new WaitForSecondsRealtime(5.0f);
         
-        obj.SetActive(true);
+        triggerZone.SetActive(true);
     }
     
     private void InitAudio()

@@ -85,7 +85,7 @@ public class GrenadeController : MonoBehaviour {
                 {
                     explodableCar.TakeDamageFromRangeWeapon(_carExplodeDamage);
                 }
-                else if(simpleBitableObject != null)
+                else
                 {
                     simpleBitableObject.TakeDamageFromRangeWeapon(bitableObjectHitForceVector);
                 }

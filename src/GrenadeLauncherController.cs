@@ -34,7 +34,6 @@ public class GrenadeLauncherController : RangeWeaponController {
         base.Fire ();
 
         _isFiring = true;
-        return;
     }
 
     public override void NotFire()

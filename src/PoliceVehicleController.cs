@@ -212,10 +212,9 @@ public class PoliceVehicleController : MonoBehaviour
       _navMeshPath = null;
       _currentPathCornerIndex = 0;
 
-      GameObject copPrefab;
       foreach (Transform pop in CopPopPositions)
       {
-         copPrefab = PoliceManager.Instance.GetRandomCopPrefab();
+         GameObject copPrefab = PoliceManager.Instance.GetRandomCopPrefab();
          if (NavMesh.SamplePosition(pop.position, out var popHit, _navMeshCalculationDistanceErrorMargin, NavMesh.AllAreas))
          {
             Instantiate(copPrefab, popHit.position, new Quaternion());
