@@ -78,8 +78,7 @@ public class RopeController : MonoBehaviour
         segmentPos[0] = transform.position;
         segmentPos[segments - 1] = target.position;
 
-        var j = (segments - 1);
-        var segmentSpacing = (target.position - transform.position) / j;
+        var segmentSpacing = (target.position - transform.position) / (segments - 1);
 
         for (var i = 1; i < (segments); i++)
         {
@@ -88,20 +87,20 @@ public class RopeController : MonoBehaviour
             AddJointPhysics(i);
         }
 
-        var _targetCharacterJoint = target.gameObject.AddComponent<CharacterJoint>();
-        _targetCharacterJoint.connectedBody = joints[joints.Length - 1].transform.GetComponent<Rigidbody>();
-        _targetCharacterJoint.swingAxis = swingAxis;
-        SoftJointLimit sLowTwistLimit = _targetCharacterJoint.lowTwistLimit;
+        var targetCharacterJoint = target.gameObject.AddComponent<CharacterJoint>();
+        targetCharacterJoint.connectedBody = joints[joints.Length - 1].transform.GetComponent<Rigidbody>();
+        targetCharacterJoint.swingAxis = swingAxis;
+        SoftJointLimit sLowTwistLimit = targetCharacterJoint.lowTwistLimit;
         sLowTwistLimit.limit = lowTwistLimit;
-        _targetCharacterJoint.lowTwistLimit = sLowTwistLimit;
+        targetCharacterJoint.lowTwistLimit = sLowTwistLimit;
 
-        SoftJointLimit sHighTwistLimit = _targetCharacterJoint.highTwistLimit;
+        SoftJointLimit sHighTwistLimit = targetCharacterJoint.highTwistLimit;
         sHighTwistLimit.limit = highTwistLimit;
-        _targetCharacterJoint.highTwistLimit = sHighTwistLimit;
+        targetCharacterJoint.highTwistLimit = sHighTwistLimit;
 
-        SoftJointLimit sSwing1Limit = _targetCharacterJoint.swing1Limit;
+        SoftJointLimit sSwing1Limit = targetCharacterJoint.swing1Limit;
         sSwing1Limit.limit = swing1Limit;
-        _targetCharacterJoint.swing1Limit = sSwing1Limit;
+        targetCharacterJoint.swing1Limit = sSwing1Limit;
 
         rope = true;
     }
