@@ -23,11 +23,9 @@ namespace Example
             return go;
         }
 
-        public static GameObject Prefab(string name, int layer = 0)
+        public static GameObject Prefab(string name)
         {
-            var go = EngineHost.NewPrefab(name);
-            go.layer = layer;
-            return go;
+            return EngineHost.NewPrefab(name);
         }
 
         public static GameObject Inactive(GameObject go)

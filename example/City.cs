@@ -330,12 +330,12 @@ namespace Example
 
         private static void Shops()
         {
-            var clothes = Shop<ClothesShopTriggerController>("ClothesShop", 25, "CLOTHES SHOP");
+            var clothes = Shop<ClothesShopTriggerController>("ClothesShop", 25);
             clothes.ShopCameraTransform = Go("ClothesShopCamera", clothes.transform, 0, 2, 6).transform;
             clothes.ShopID = 1;
             clothes.ShopName = "CLOTHES SHOP";
 
-            var spray = Shop<SprayShopTriggerController>("SprayShop", -25, "SPRAY SHOP");
+            var spray = Shop<SprayShopTriggerController>("SprayShop", -25);
             spray.ShopCameraTransform = Go("SprayShopCamera", spray.transform, 0, 2, 6).transform;
             spray.ShopID = 1;
             spray.ShopName = "SPRAY SHOP";
@@ -356,7 +356,7 @@ namespace Example
             }
         }
 
-        private static T Shop<T>(string name, float x, string shopName) where T : Component
+        private static T Shop<T>(string name, float x) where T : Component
         {
             var zone = Go(name, null, x, -3, 20);
             Box(zone, 4, 4, 4, true);
@@ -445,7 +445,7 @@ namespace Example
 
         private static GameObject PoliceCar()
         {
-            var car = Car(Prefab("PoliceCar", VehiclesLayer));
+            var car = Car(Prefab("PoliceCar"));
             car.AddComponent<NavMeshAgent>();
             var police = car.AddComponent<PoliceVehicleController>();
             police.TargetTransform = Go("Target", car.transform).transform;
