@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Camera (Unity engine, not available here): Camera.main and a ray along the view; nothing is drawn.
+// Stand-in for UnityEngine's Camera (Unity engine, not available here): Camera.main; nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -18,9 +18,6 @@ namespace UnityEngine
                 return best;
             }
         }
-
-        // From the camera's position along its forward, whatever the screen point.
-        public Ray ScreenPointToRay(Vector3 pos) => new Ray(transform.position, transform.forward);
 
         internal override void OnEngineEnable() => s_Enabled.Add(this);
         internal override void OnEngineDisable() => s_Enabled.RemoveAll(c => ReferenceEquals(c, this));

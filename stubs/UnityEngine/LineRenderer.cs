@@ -17,6 +17,5 @@ namespace UnityEngine
         public void SetVertexCount(int count) => positionCount = count;
 
         public void SetPosition(int index, Vector3 position) => _positions[index] = position;
-        public Vector3 GetPosition(int index) => _positions[index];
     }
 }

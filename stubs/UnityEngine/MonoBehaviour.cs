@@ -26,12 +26,6 @@ namespace UnityEngine
             if (routine != null && routine.m_Owner == this) EngineLoop.StopCoroutine(routine);
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in m_Coroutines.ToArray())
-                if (ReferenceEquals(c.m_Routine, routine)) EngineLoop.StopCoroutine(c);
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in m_Coroutines.ToArray()) EngineLoop.StopCoroutine(c);
